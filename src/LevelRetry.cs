@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+
+public class LevelRetry : MonoBehaviour {
+	public static LevelRetry levelRetry;
+
+	protected Text[] texts;
+
+	void Start()
+	{
+		levelRetry=this;
+
+		texts=GetComponentsInChildren<Text>();
+		for(int i=0;i<texts.Length;i++)
+		{
+			texts[i].CrossFadeAlpha(0,0,false);
+			texts[i].raycastTarget=false;
+		}
+	}
+
+	public void Show()
+	{
+		levelRetry.GetComponent<Button>().interactable=true;
+
+		for(int i=0;i<texts.Length;i++)
+		{
+			texts[i].color=GoalMgr.goalMgr.levelColor;
+			texts[i].CrossFadeAlpha(0,0,false);
+			texts[i].CrossFadeAlpha(1,3,false);
+			texts[i].raycastTarget=true;
+		}
+	}
+
+	public void Hide()
+	{
+		levelRetry.GetComponent<Button>().interactable=false;
+		
+		for(int i=0;i<texts.Length;i++)
+		{
+			texts[i].CrossFadeAlpha(0,0.5f,false);
+			texts[i].raycastTarget=false;
+		}
+	}
+
+	public static void OnGameOver()
+	{
+		levelRetry.Invoke("Show",2);
+	}
+}

@@ -1,0 +1,86 @@
+using UnityEngine;
+using System;
+using System.IO;
+using System.Collections.Generic;
+
+public class LocalEncryption : LocalPref
+{
+    public override void Save()
+    {
+        FecthData();
+
+        FileStream filestream = new FileStream(Application.persistentDataPath + "/prefs.bin", FileMode.OpenOrCreate);
+        var formatter = new BinaryWriter(filestream);
+        List<byte> temp = new List<byte>();
+        int idx = 0;
+        WirteByteInt(this.curLevel, formatter, temp, ref idx);
+        WirteByteInt(this.maxLevel, formatter, temp, ref idx);
+        WirteByteInt(this.curGoal, formatter, temp, ref idx);
+        WirteByteInt(this.curStar, formatter, temp, ref idx);
+        WirteByteInt(this.curFellow, formatter, temp, ref idx);
+
+        Write(formatter, temp);
+
+        formatter.Close();
+        filestream.Close();
+    }
+
+    void WirteByteInt(int v, BinaryWriter w, List<byte> temp, ref int idx)
+    {
+        byte END = 0xff;
+        byte[] bytes = BitConverter.GetBytes((float)v+(17+31*(idx++)));
+        for (int i = 0; i < bytes.Length; i++)
+        {
+            bytes[i] = (byte)(END - bytes[i]);
+            temp.Add(bytes[i]);
+        }
+    }
+
+    void Write(BinaryWriter w, List<byte> temp)
+    {
+        byte[] bytes = temp.ToArray();
+        for (int i = 0; i < bytes.Length; i++)
+        {
+            bytes[i] = temp[bytes.Length - i - 1];
+        }
+        w.Write(bytes);
+    }
+
+    public override void Load()
+    {
+        if(!loaded)
+        {
+            FileStream filestream = new FileStream(Application.persistentDataPath + "/prefs.bin", FileMode.OpenOrCreate, FileAccess.Read);
+            if(filestream.Length!=0)
+            {
+                var formatter = new BinaryReader(filestream);
+                byte[] bytes2 = formatter.ReadBytes((int)filestream.Length);
+                byte[] bytes = new byte[bytes2.Length];
+                byte END = 0xff;
+                for (int i = 0; i < bytes2.Length; i++)
+                {
+                    bytes[i] = (byte)(END - bytes2[bytes2.Length - i - 1]);
+                }
+                int idx = 0;
+                this.curLevel = ReadByteInt(bytes, ref idx);
+                this.maxLevel = ReadByteInt(bytes, ref idx);
+                this.curGoal = ReadByteInt(bytes, ref idx);
+                this.curStar = ReadByteInt(bytes, ref idx);
+                this.curFellow = ReadByteInt(bytes, ref idx);
+
+                formatter.Close();
+            }
+            
+            filestream.Close();
+            loaded = true;
+        }
+    }
+
+    int ReadByteInt(byte[] r, ref int idx)
+    {
+        int v = (int)(BitConverter.ToSingle(r, idx) - (17 + 31 * idx/4));
+        if (v < 0) v = 0;
+        idx += 4;
+        return v;
+    }
+}

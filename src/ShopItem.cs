@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class ShopItem : StarItem
+{
+	protected override void OnTriggerEnter2D(Collider2D other)
+	{
+		TestCtrl component = other.gameObject.GetComponent<TestCtrl>();
+		if (component)
+		{
+			this.shopTimer -= Time.deltaTime;
+			if (this.shopTimer <= 0f)
+			{
+				component.ChangeSkin(this.sprite, this.mass, this.dist, this.size, this.hSpeedScale, this.vSpeedScale);
+				this.shopTimer = this.ShopCoolDown;
+			}
+		}
+	}
+
+	public float mass = 4f;
+
+	public float hSpeedScale = 3f;
+
+	public float vSpeedScale = 10f;
+
+	public float ShopCoolDown = 0.5f;
+
+	private Sprite sprite;
+
+	protected float shopTimer;
+}
