@@ -25,7 +25,7 @@ public class MainCamera : CameraCtrl
         mainCam = this;
         base.Start();
         this.cvc.m_Lens.OrthographicSize = this.cam.orthographicSize;
-        mainTgt = CreateRT(0.6f, RenderTextureFormat.RGB111110Float);
+        mainTgt = CreateRT(0.6f, RenderTextureFormat.RGB111110Float, true);
         mainMusic = GetComponent<AudioSource>();
         mainMusicOrgVolume = mainMusic.volume;
         tis = GetComponent<TranslucentImageSource>();
