@@ -35,6 +35,7 @@ public class Console : MonoBehaviour
 				this.fps = (float)((double)this.frames / ((double)realtimeSinceStartup - this.lastInterval));
 				this.frames = 0;
 				this.lastInterval = (double)realtimeSinceStartup;
+				this.text.text = "FPS: " + this.fps.ToString("F1");
 			}
 		}
 	}

@@ -24,7 +24,7 @@ public class ShopItem : StarItem
 
 	public float ShopCoolDown = 0.5f;
 
-	private Sprite sprite;
+	public Sprite sprite;
 
 	protected float shopTimer;
 }

@@ -35,7 +35,7 @@ public class StarScoreCtrl : MonoBehaviour
 		if(PlayerMgr.plyMgr != null && PlayerMgr.plyMgr.mainPlayer != null && sctrl != null)
 		{
 			TestCtrl ply = PlayerMgr.plyMgr.mainPlayer;
-			ply.stat.stars += SkillMgr.skillMgr.skillStars;
+			ply.stat.stars -= SkillMgr.skillMgr.skillStars;
 			if(PlayerMgr.plyMgr.mainPlayer.stat.stars < 0)
 				PlayerMgr.plyMgr.mainPlayer.stat.stars = 0;
 			SkillMgr.OnUseStar();
