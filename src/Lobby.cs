@@ -51,7 +51,7 @@ public class Lobby : MonoBehaviour
         }
         lobbyMenu.SetActive(true);
 
-        if (LocalPref.gameData.curLevel == 0 && LocalPref.gameData.maxLevel == 0 && LevelMgr.levelMgr.curLevelIdx == -1)
+        if (LocalPref.gameData.curLevel == 0 && LocalPref.gameData.maxLevel == 0 && LevelMgr.levelMgr.curLevelIdx == 0)
         {
             continueGame.interactable = false;
             Text t = continueGame.GetComponentInChildren<Text>();

@@ -19,7 +19,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in roots.ToArray()) DestroyNow(g);
 			roots.Clear(); pendingDestroy.Clear(); resources.Clear(); scenes.Clear(); pendingScene = -1;
-			Time.Reset(); Input.Reset();
+			Time.Reset(); Input.Reset(); Random.Reset();
 		}
 
 		// Host side: an object built while inactive becomes a prefab asset, out of the scene, optionally under a Resources path.

@@ -6,7 +6,8 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		public string name { get; set; } = "";
+		string objectName = "";
+		public virtual string name { get => objectName; set => objectName = value; }
 		public HideFlags hideFlags { get; set; }
 		public static implicit operator bool(Object o) => !IsNull(o);
 		internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;

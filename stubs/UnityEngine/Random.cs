@@ -3,7 +3,8 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random(0);
+		static System.Random rng = new System.Random(0);
+		internal static void Reset() => rng = new System.Random(0);
 		static float value => rng.Next(0x1000001) / (float)0x1000000;
 		public static float Range(float min, float max) => min + (max - min) * value;
 		public static int Range(int min, int max) => max > min ? min + rng.Next(max - min) : min - rng.Next(System.Math.Max(min - max, 1));
