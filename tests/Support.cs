@@ -1,0 +1,52 @@
+// Test support: every test starts as a fresh run of the program, with its own data folder.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataPath = Directory.CreateTempSubdirectory("game-test").FullName;
+
+	protected GameTest()
+	{
+		Restart();
+		Application.persistentDataPath = dataPath;
+	}
+
+	// As a new process would: an empty engine and the game's static state as it starts.
+	protected static void Restart()
+	{
+		EngineHost.Reset();
+		foreach (Type t in typeof(GameMain).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (f.IsLiteral || f.IsInitOnly || t.IsGenericTypeDefinition) continue;
+				object v = f.GetValue(null);
+				if (v is IList list && !f.FieldType.IsArray) list.Clear();
+				else if (typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+				else if (f.FieldType.IsPrimitive || f.FieldType == typeof(string))
+				{
+					if (!initial.ContainsKey(f)) initial[f] = v;
+					f.SetValue(null, initial[f]);
+				}
+			}
+	}
+	static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
+
+	protected static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) EngineHost.Frame(1f / 60f);
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		try { Directory.Delete(dataPath, true); } catch (IOException) { }
+	}
+}
