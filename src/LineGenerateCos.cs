@@ -82,14 +82,14 @@ public class LineGenerateCos : MonoBehaviour {
 			uv.y=1;
 			uvs[(vtx-1)*2]=uv;
 
+			pos2.x=pos.x;
+			pos2.y=pos.y;
+			pos2s[vtx-1]=pos2;
+
 			pos.y-=ac.Evaluate(1)*line.endWidth;
 			verts[(vtx-1)*2+1]=pos;
 			uv.y=0;
 			uvs[(vtx-1)*2+1]=uv;
-
-			pos2.x=pos.x;
-			pos2.y=pos.y;
-			pos2s[vtx-1]=pos2;
 
 			edge.points=pos2s;
 

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -23,12 +24,13 @@ public abstract class GameTest : IDisposable
 	protected static void Restart()
 	{
 		EngineHost.Reset();
-		foreach (Type t in typeof(GameMain).Assembly.GetTypes())
+		foreach (Type t in typeof(GameMain).Assembly.GetTypes().Concat(typeof(Commands).Assembly.GetTypes()))
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				if (f.IsLiteral || f.IsInitOnly || t.IsGenericTypeDefinition) continue;
+				if (f.IsLiteral || t.IsGenericTypeDefinition) continue;
 				object v = f.GetValue(null);
-				if (v is IList list && !f.FieldType.IsArray) list.Clear();
+				if (v is IEnumerable && !(v is Array) && !(v is string)) v.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(v, null);
+				else if (f.IsInitOnly) continue;
 				else if (typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 				else if (f.FieldType.IsPrimitive || f.FieldType == typeof(string))
 				{
