@@ -29,7 +29,7 @@ public class GoalMgr : MonoBehaviour {
 		GoalItem ret = null;
 		float tgtDist = float.MaxValue;
 		for (int a=0; a<goals.Length; ++a){
-			if (goals[a].gameObject.activeSelf) {
+			if (!goals[a].GoalFinish()) {
 				float d = (pos - goals[a].transform.position).sqrMagnitude;
 				if (d<tgtDist){
 					tgtDist = d;
