@@ -227,6 +227,18 @@ public class GameFlowTests : GameTest
 		Assert.Equal((1, 4), (p.stat.goals, p.stat.stars));
 	}
 
+	[Fact] // J11: a plain LocalPref keeps the progress in PlayerPrefs, saved with key L, across a restart.
+	public void PlayerPrefsProgressSurvivesRestart()
+	{
+		Scene.Build();
+		StartLevel("NewGame");
+		new GameObject("Prefs").AddComponent<LocalPref>();
+		Run("key K", "frames 1", "release K", "key L", "frames 1", "release L");
+		Relaunch();
+		LocalPref prefs = new GameObject("Prefs").AddComponent<LocalPref>();
+		Assert.Equal((1, 4), (prefs.curLevel, prefs.curStar));
+	}
+
 	[Fact] // Lobby: with saved progress Continue is enabled; Multiplayer and Shop stay disabled below max level 30 and open at 30.
 	public void LobbyButtonsFollowProgress()
 	{
