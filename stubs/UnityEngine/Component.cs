@@ -11,9 +11,7 @@ namespace UnityEngine
 		public Transform transform => go?.transform;
 		public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
 		public string tag { get => go.tag; set => go.tag = value; }
-		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type t) => go.GetComponent(t);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
@@ -48,7 +46,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add(new InvokeTimer { method = methodName, at = Time.time + time, rate = repeatRate });
 		public void CancelInvoke() => invokes.Clear();
 		public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
-		public bool IsInvoking(string methodName) => invokes.Exists(i => i.method == methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -59,9 +56,7 @@ namespace UnityEngine
 		}
 		// Unity stops by name only the coroutines started by name; the game starts none that way.
 		public void StopCoroutine(string methodName) => coroutines.RemoveAll(c => c.methodName == methodName);
-		public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.done = true; coroutines.Remove(routine); } }
 		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	internal class InvokeTimer { public string method; public float at, rate; }

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public bool activeInHierarchy => selfActive && !destroyed && (tr.parent == null ? !isAsset : tr.parent.gameObject.activeInHierarchy);
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{

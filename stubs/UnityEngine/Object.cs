@@ -16,7 +16,6 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Object u ? this == u : o == null && IsNull(this);
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		public override string ToString() => name + " (" + GetType().FullName + ")";
-		public int GetInstanceID() => GetHashCode();
 
 		public static Object Instantiate(Object original) => Clone(original, null, false, default, default);
 		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, default, default);
@@ -59,7 +58,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.keep = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object { var all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			var list = new List<T>();

@@ -18,7 +18,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (Camera c in FindObjectsOfType<Camera>()) if (c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c;
+				foreach (Camera c in FindObjectsOfType<Camera>()) if (c.isActiveAndEnabled && c.tag == "MainCamera") return c;
 				return null;
 			}
 		}

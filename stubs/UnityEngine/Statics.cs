@@ -7,7 +7,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get; private set; }
@@ -15,14 +14,13 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 			timeSinceLevelLoad += deltaTime;
 			realtimeSinceStartup += dt;
 			frameCount++;
 		}
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = timeSinceLevelLoad = 0f; timeScale = 1f; frameCount = 0; }
+		internal static void Reset() { deltaTime = time = realtimeSinceStartup = timeSinceLevelLoad = 0f; timeScale = 1f; frameCount = 0; }
 	}
 
 	public enum KeyCode
@@ -38,7 +36,6 @@ namespace UnityEngine
 	{
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
-		public int fingerId { get; set; }
 	}
 
 	// Held keys and buttons are set by the host; the down/up flags last one frame.
@@ -53,7 +50,6 @@ namespace UnityEngine
 		public static bool anyKeyDown => down.Count > 0;
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 		public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
@@ -121,7 +117,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) => System.Console.Error.WriteLine(message);
 		public static void LogWarning(object message) => System.Console.Error.WriteLine("Warning: " + message);
 		public static void LogError(object message) => System.Console.Error.WriteLine("Error: " + message);
 		public static void LogException(Exception exception) => System.Console.Error.WriteLine("Exception: " + exception);
