@@ -25,7 +25,7 @@ namespace UnityEngine
 		// Host side: an object built while inactive becomes a prefab asset, out of the scene, optionally under a Resources path.
 		public static GameObject MakePrefab(GameObject go, string resourcesPath = null)
 		{
-			if (go.transform.parent == null) roots.Remove(go); else go.transform.SetParent(null, true);
+			if (go.transform.parent != null) go.transform.SetParent(null, true);
 			roots.Remove(go);
 			go.isAsset = true;
 			go.selfActive = true;
@@ -42,7 +42,7 @@ namespace UnityEngine
 			Time.Advance(dt);
 			for (int guard = 0; guard < 100; guard++)
 			{
-				var toStart = Behaviours().FindAll(b => !b.started);
+				var toStart = Behaviours().FindAll(b => !b.started && b.enabled);
 				if (toStart.Count == 0) break;
 				foreach (MonoBehaviour mb in toStart)
 					if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed)
@@ -52,14 +52,16 @@ namespace UnityEngine
 					}
 			}
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
-			foreach (MonoBehaviour mb in AllBehaviours())
+			// A coroutine started by an Invoke waits for the next frame, so one list serves both phases.
+			List<MonoBehaviour> all = AllBehaviours();
+			foreach (MonoBehaviour mb in all)
 				foreach (InvokeTimer t in mb.invokes.ToArray())
 					if (t.at <= Time.time && !mb.destroyed && mb.invokes.Contains(t))
 					{
 						if (t.rate > 0f) t.at += t.rate; else mb.invokes.Remove(t);
 						Call(mb, t.method);
 					}
-			foreach (MonoBehaviour mb in AllBehaviours())
+			foreach (MonoBehaviour mb in all)
 				foreach (Coroutine c in mb.coroutines.ToArray()) if (c.Ready) c.Step();
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
 			foreach (MonoBehaviour mb in AllBehaviours())
