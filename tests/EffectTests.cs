@@ -28,21 +28,6 @@ public class EffectTests : GameTest
 
 	static Sprite Face() => Sprite.Create(new Texture2D(512, 256, TextureFormat.RGBA32, false), new Rect(0f, 0f, 512f, 256f), new Vector2(0.5f, 0.5f));
 
-	static TestCtrl Player(float x, float y)
-	{
-		var mgr = new GameObject("PlayerMgr").AddComponent<PlayerMgr>();
-		GameObject p = Child("Player1", mgr.gameObject);
-		p.transform.position = new Vector3(x, y, 0f);
-		p.AddComponent<Rigidbody2D>();
-		p.AddComponent<CircleCollider2D>();
-		p.AddComponent<SoftObject>();
-		Child("NameTag", p).AddComponent<Canvas>();
-		var t = p.AddComponent<TestCtrl>();
-		t.freeze = true;
-		t.charCol = Child("CharCol", p).AddComponent<CircleCollider2D>();
-		return mgr.mainPlayer = t;
-	}
-
 	[Fact] // Sprites are placed along a line; a cosine mesh and edge collider follow a line; a linked line and a line point follow their ends; a soft sprite's mesh is cut from Face.
 	public void LevelTools_BuildFromTheirLines()
 	{
@@ -147,7 +132,7 @@ public class EffectTests : GameTest
 		Assert.Equal(free.Count, reach.Count);
 		Assert.Contains(free, c => c.y == 11);
 
-		Player(0f, 0f);
+		Player(new Vector3(0f, 0f, 0f));
 		Frames(70);
 		MazeBlock[] blocks = maze.GetComponentsInChildren<MazeBlock>();
 		float Alpha(MazeBlock mb) => mb.GetComponent<SpriteRenderer>().color.a;
@@ -226,7 +211,7 @@ public class EffectTests : GameTest
 	[Fact] // A light follows the player, a goal pulses in size and colour, a sound plays then its object goes, the cameras fit the screen and the UI shows the main camera's target.
 	public void Effects_AndCameras_ChangeTheirState()
 	{
-		Player(2f, 3f);
+		Player(new Vector3(2f, 3f, 0f));
 		var light = new GameObject("Light").AddComponent<LightFollowPlayer>();
 		light.offset = new Vector3(0f, 0f, -1f);
 		light.scale = new Vector3(0.5f, 1f, 1f);
@@ -344,7 +329,7 @@ public class EffectTests : GameTest
 	public void PaintLevel_DropsPaintOrMissAndEndTheGame()
 	{
 		TouchBtn.touchEnable = true;
-		TestCtrl ply = Player(-20f, 0f);
+		TestCtrl ply = Player(new Vector3(-20f, 0f, 0f));
 		var fin = new GameObject("LevelFinish");
 		var anim = fin.AddComponent<Animator>();
 		var lf = fin.AddComponent<LevelFinish>();

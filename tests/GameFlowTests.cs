@@ -7,11 +7,6 @@ using Xunit;
 
 public class GameFlowTests : GameTest
 {
-	static void Run(params string[] lines)
-	{
-		foreach (string l in lines) Assert.StartsWith("frame ", Commands.Run(l));
-	}
-
 	void Relaunch()
 	{
 		Restart();

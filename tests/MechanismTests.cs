@@ -8,28 +8,6 @@ using Xunit;
 
 public class MechanismTests : GameTest
 {
-	static TestCtrl Player(Vector3 at)
-	{
-		var pm = new GameObject("PlayerMgr").AddComponent<PlayerMgr>();
-		var p = new GameObject("Player1");
-		p.transform.SetParent(pm.transform);
-		p.transform.position = at;
-		var body = new GameObject("Body");
-		body.transform.SetParent(p.transform, false);
-		body.AddComponent<Rigidbody2D>();
-		var name = new GameObject("Name");
-		name.transform.SetParent(p.transform, false);
-		name.AddComponent<Canvas>();
-		name.AddComponent<Text>();
-		p.AddComponent<Rigidbody2D>();
-		p.AddComponent<SoftObject>();
-		p.AddComponent<CircleCollider2D>().isTrigger = true;
-		var c = p.AddComponent<TestCtrl>();
-		c.charCol = body.AddComponent<CircleCollider2D>();
-		c.freeze = true;
-		return pm.mainPlayer = c;
-	}
-
 	static T Add<T>(string name, Vector3 at, Transform parent = null) where T : Component
 	{
 		var g = new GameObject(name);

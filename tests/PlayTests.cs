@@ -8,11 +8,6 @@ public class PlayTests : GameTest
 	static readonly string[] lobby = { "frames 2", "event Lobby FadeInFinish", "click NewGame", "frames 2", "event Lobby FadeOutFinish" };
 	static readonly string[] story = { "frames 10", "key Space", "frames 1", "release Space", "frames 30" };
 
-	static void Run(params string[] lines)
-	{
-		foreach (string l in lines) Assert.StartsWith("frame", Commands.Run(l));
-	}
-
 	// Lobby, new game, level 0's story passed; level 1: level 0 finished by the console, Next, its story passed.
 	static TestCtrl Play(int level = 0)
 	{

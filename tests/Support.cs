@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -40,6 +41,35 @@ public abstract class GameTest : IDisposable
 			}
 	}
 	static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
+
+	// Host commands, each of which must be accepted (the host answers with a status line).
+	protected static void Run(params string[] lines)
+	{
+		foreach (string l in lines) Assert.StartsWith("frame ", Commands.Run(l));
+	}
+
+	// A main player laid out as the prefab holds it, frozen so that it needs no level.
+	protected static TestCtrl Player(Vector3 at)
+	{
+		var pm = new GameObject("PlayerMgr").AddComponent<PlayerMgr>();
+		var p = new GameObject("Player1");
+		p.transform.SetParent(pm.transform);
+		p.transform.position = at;
+		var body = new GameObject("Body");
+		body.transform.SetParent(p.transform, false);
+		body.AddComponent<Rigidbody2D>();
+		var name = new GameObject("Name");
+		name.transform.SetParent(p.transform, false);
+		name.AddComponent<Canvas>();
+		name.AddComponent<Text>();
+		p.AddComponent<Rigidbody2D>();
+		p.AddComponent<SoftObject>();
+		p.AddComponent<CircleCollider2D>().isTrigger = true;
+		var c = p.AddComponent<TestCtrl>();
+		c.charCol = body.AddComponent<CircleCollider2D>();
+		c.freeze = true;
+		return pm.mainPlayer = c;
+	}
 
 	protected static void Frames(int n)
 	{
