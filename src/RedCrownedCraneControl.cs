@@ -129,7 +129,7 @@ public class RedCrownedCraneControl : MonoBehaviour
 			{
 				if (num2 > 0f)
 				{
-					num2 = 360f - num2;
+					num2 -= 360f;
 				}
 				else if (num2 < 0f)
 				{

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Cinemachine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -244,5 +245,16 @@ public class MechanismTests : GameTest
 		Frames(1);
 		Assert.True(!rain.isPlaying && mover.StartMove);
 		Assert.Equal(Color.white, cloud.startColor.color);
+
+		// Flying, the player left of the screen's centre: the crane turns left past yaw 0 and the camera's yaw follows it below 0.
+		Input.SetKey(KeyCode.Space, false);
+		var main = Add<Camera>("Main Camera", new Vector3(5f, 0f, -10f)).gameObject;
+		main.AddComponent<AudioSource>();
+		main.AddComponent<MainCamera>().cvc = new GameObject("CM vcam").AddComponent<CinemachineVirtualCamera>();
+		c.rotSpeed = 90f;
+		crane.CrossFade("Fly", 0f);
+		Frames(60);
+		Assert.InRange(crane.transform.localEulerAngles.y, 180f, 359f);
+		Assert.True(c.cam.yaw < -1f);
 	}
 }
