@@ -302,9 +302,11 @@ public class PlayTests : GameTest
 		}
 		TestCtrl bot = Commands.Find("Bot").GetComponent<TestCtrl>();
 		Assert.Equal(0f, bot.GetVelocity().x);
+		bot.transform.position = new Vector3(2f, -3f, 0f); // Goal1 (x 4) is nearer than Goal0 (x -1)
 		bot.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 1f);
 		Run("frames 20");
 		Assert.Equal(bot.vSpeed, bot.GetVelocity().y);
+		Assert.True(bot.GetVelocity().x > 0f);
 		Run("enter player Level001/Goals/Goal1/Item", "frames 30");
 		Assert.True(bot.GetVelocity().x < 0f);
 	}
