@@ -138,8 +138,8 @@ public static class Commands
 				}
 				else
 				{
-					ca.gameObject.SendMessage("OnCollision" + kind + "2D", new Collision2D(cb, ca));
-					cb.gameObject.SendMessage("OnCollision" + kind + "2D", new Collision2D(ca, cb));
+					ca.gameObject.SendMessage("OnCollision" + kind + "2D", new Collision2D(cb));
+					cb.gameObject.SendMessage("OnCollision" + kind + "2D", new Collision2D(ca));
 				}
 			}
 	}

@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) => invokes.Add(new InvokeTimer { method = methodName, at = Time.time + time, rate = -1f });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add(new InvokeTimer { method = methodName, at = Time.time + time, rate = repeatRate });
-		public void CancelInvoke() => invokes.Clear();
 		public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine)

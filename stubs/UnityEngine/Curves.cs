@@ -5,12 +5,11 @@ namespace UnityEngine
 {
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
-	// Clamped before the first and after the last key; cubic Hermite between keys with their tangents.
+	// Clamped before the first and after the last key; cubic Hermite between keys with flat tangents.
 	public class AnimationCurve
 	{
 		readonly Keyframe[] k;
@@ -23,9 +22,8 @@ namespace UnityEngine
 			{
 				if (t > k[i].time) continue;
 				Keyframe a = k[i - 1], b = k[i];
-				float d = b.time - a.time, s = (t - a.time) / d, s2 = s * s, s3 = s2 * s;
-				return (2f * s3 - 3f * s2 + 1f) * a.value + (s3 - 2f * s2 + s) * d * a.outTangent
-					+ (3f * s2 - 2f * s3) * b.value + (s3 - s2) * d * b.inTangent;
+				float s = (t - a.time) / (b.time - a.time), s2 = s * s, s3 = s2 * s;
+				return (2f * s3 - 3f * s2 + 1f) * a.value + (3f * s2 - 2f * s3) * b.value;
 			}
 			return k[k.Length - 1].value;
 		}

@@ -65,9 +65,8 @@ namespace UnityEngine
 	public class CompositeCollider2D : Collider2D { }
 	public class Collision2D
 	{
-		public Collision2D(Collider2D collider, Collider2D otherCollider) { this.collider = collider; this.otherCollider = otherCollider; }
+		public Collision2D(Collider2D collider) { this.collider = collider; }
 		public Collider2D collider { get; }
-		public Collider2D otherCollider { get; }
 		public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : null;
 	}
 	public enum JointLimitState2D { Inactive = 0, LowerLimit = 1, UpperLimit = 2, EqualLimits = 3 }

@@ -292,8 +292,6 @@ namespace UnityEngine
 	public static class Gizmos
 	{
 		public static Color color { get; set; } = Color.white;
-		// Every line drawn, in order, with the colour it was drawn in; a test reads or clears it.
-		public static readonly List<(Vector3 from, Vector3 to, Color color)> lines = new List<(Vector3, Vector3, Color)>();
-		public static void DrawLine(Vector3 from, Vector3 to) => lines.Add((from, to, color));
+		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 }
