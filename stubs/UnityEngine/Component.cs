@@ -53,8 +53,8 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
-		// Unity stops by name only the coroutines started by name; the game starts none that way.
-		public void StopCoroutine(string methodName) => coroutines.RemoveAll(c => c.methodName == methodName);
+		// Unity stops by name only the coroutines started by name; the game starts none that way, so this stops nothing.
+		public void StopCoroutine(string methodName) { }
 		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
 	}
 
@@ -67,7 +67,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal readonly List<IEnumerator> stack = new List<IEnumerator>();
 		internal float waitUntil;
 		internal int frame;
