@@ -18,6 +18,11 @@ public class AIBase : MonoBehaviour
         allAI.Add(this);
     }
 
+    protected virtual void OnDestroy()
+    {
+        allAI.Remove(this);
+    }
+
     protected virtual void Update()
     {
         if (runing && Time.time - updateTimer > updateFreq)

@@ -19,6 +19,7 @@ public class ScreenShot : MonoBehaviour
 		texture2D.ReadPixels(area, 0, 0);
 		texture2D.Apply();
 		byte[] bytes = ImageConversion.EncodeToPNG(texture2D);
+		Destroy(texture2D);
 		DateTime now = DateTime.Now;
 		string path = string.Format("ScreenShot{0}{1}{2}{3}{4}{5}", new object[]
 		{

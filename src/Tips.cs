@@ -6,7 +6,7 @@ public class Tips : MonoBehaviour {
 	public RectTransform canvasRoot;
 	public string[] tips;
 
-	void Start() {
+	void Awake() {
 		text = GetComponent<Text>();
 	}
 
