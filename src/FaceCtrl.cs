@@ -52,6 +52,10 @@ public class FaceCtrl : MonoBehaviour
                     faceTimer = faceTime + Random.Range(-0.5f, 0.5f);
                     sprite.sprite = winFaces[Random.Range(0, winFaces.Length)];
                     break;
+                case State.loss:
+                    faceTimer = faceTime + Random.Range(-0.5f, 0.5f);
+                    sprite.sprite = lossFaces[Random.Range(0, lossFaces.Length)];
+                    break;
                 case State.jump:
                     faceTimer = faceTime + Random.Range(-0.5f, 0.5f);
                     sprite.sprite = jumpFaces[Random.Range(0, jumpFaces.Length)];

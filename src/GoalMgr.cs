@@ -21,6 +21,10 @@ public class GoalMgr : MonoBehaviour {
 		GoalItem.OnGoalGet += OnGetGoal;
 	}
 
+	void OnDestroy () {
+		GoalItem.OnGoalGet -= OnGetGoal;
+	}
+
 	public int goalsCount(){
 		return goals.Length;
 	}

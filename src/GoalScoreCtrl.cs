@@ -14,6 +14,10 @@ public class GoalScoreCtrl : MonoBehaviour {
         GoalItem.OnGoalGet += OnGetScore;
 	}
 
+	void OnDestroy () {
+		GoalItem.OnGoalGet -= OnGetScore;
+	}
+
 	public static void OnGetScore(){
 		if (PlayerMgr.plyMgr.mainPlayer != null) {
             ++PlayerMgr.plyMgr.mainPlayer.stat.goals;

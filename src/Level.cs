@@ -38,6 +38,11 @@ public class Level : MonoBehaviour {
 		StoryMgr.OnStoryFinish+=new StoryMgr.StoryFinish(OnStoryFinish);
 	}
 
+	void OnDestroy()
+	{
+		StoryMgr.OnStoryFinish-=new StoryMgr.StoryFinish(OnStoryFinish);
+	}
+
 	void Start () {
 		MainCamera.mainCam.Reset();
 

@@ -43,6 +43,12 @@ public class LevelFinish : MonoBehaviour{
 		GoalMgr.OnGameOver+=new GoalMgr.GameOverHandler(OnGameOver);
 	}
 
+	void OnDestroy()
+	{
+		GoalMgr.OnWin-=new GoalMgr.WinHandler(OnWin);
+		GoalMgr.OnGameOver-=new GoalMgr.GameOverHandler(OnGameOver);
+	}
+
 	public static void OnWin()
 	{
 		

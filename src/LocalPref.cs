@@ -43,15 +43,18 @@ public class LocalPref : MonoBehaviour
 
     public virtual void FecthData()
     {
-        if (this.curLevel > this.maxLevel) this.maxLevel = this.curLevel;
         curLevel = LevelMgr.levelMgr.curLevelIdx + 1;
         if (!LevelMgr.levelMgr.findLevel(curLevel))
         {
             curLevel = 0;
         }
-        curGoal = PlayerMgr.plyMgr.mainPlayer.stat.goals;
-        curStar = PlayerMgr.plyMgr.mainPlayer.stat.stars;
-        curFellow = PlayerMgr.plyMgr.mainPlayer.stat.fellows;
+        if (this.curLevel > this.maxLevel) this.maxLevel = this.curLevel;
+        if (PlayerMgr.plyMgr.mainPlayer != null)
+        {
+            curGoal = PlayerMgr.plyMgr.mainPlayer.stat.goals;
+            curStar = PlayerMgr.plyMgr.mainPlayer.stat.stars;
+            curFellow = PlayerMgr.plyMgr.mainPlayer.stat.fellows;
+        }
     }
 
     public virtual void Save()

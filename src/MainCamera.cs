@@ -32,6 +32,11 @@ public class MainCamera : CameraCtrl
         
     }
 
+    void OnDestroy()
+    {
+        GoalMgr.OnWin -= OnWin;
+    }
+
     public void Reset()
     {
         Transform trans = this.transform;

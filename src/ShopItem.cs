@@ -7,11 +7,10 @@ public class ShopItem : StarItem
 		TestCtrl component = other.gameObject.GetComponent<TestCtrl>();
 		if (component)
 		{
-			this.shopTimer -= Time.deltaTime;
-			if (this.shopTimer <= 0f)
+			if (Time.time >= this.shopTimer)
 			{
 				component.ChangeSkin(this.sprite, this.mass, this.dist, this.size, this.hSpeedScale, this.vSpeedScale);
-				this.shopTimer = this.ShopCoolDown;
+				this.shopTimer = Time.time + this.ShopCoolDown;
 			}
 		}
 	}

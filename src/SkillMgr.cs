@@ -312,7 +312,8 @@ public class SkillMgr : MonoBehaviour
 
     public void SkillSelect(int skillID)
     {
-        if (visible)
+        // A panel that is still open closes even after the menu was hidden.
+        if (visible || open)
         {
             open = false;
             gameSnapShot.TransitionTo(0.3f);
@@ -327,8 +328,8 @@ public class SkillMgr : MonoBehaviour
                     OnStarUse();
                 }
             }
-            // Cancelling leaves the menu shown; choosing a skill hides it.
-            Show(skillID < 0);
+            // Cancelling leaves a shown menu shown; choosing a skill hides it.
+            Show(skillID < 0 && visible);
         }
     }
 }

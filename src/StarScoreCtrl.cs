@@ -18,6 +18,12 @@ public class StarScoreCtrl : MonoBehaviour
 		SkillMgr.OnStarUse += OnUseStar;
 	}
 
+	void OnDestroy()
+	{
+		StarItem.OnStarGet -= OnGetStar;
+		SkillMgr.OnStarUse -= OnUseStar;
+	}
+
 	public static void OnGetStar(int c)
 	{
 		if(PlayerMgr.plyMgr != null && PlayerMgr.plyMgr.mainPlayer != null && sctrl != null)

@@ -103,7 +103,10 @@ public class StoryMgr : MonoBehaviour
 		AIBase.AllAIStart();
 		if(OnStoryFinish != null)
 			OnStoryFinish();
-		currentStory.Invoke("TouchEnableSet", 0.3f);
+		if(currentStory != null)
+			currentStory.Invoke("TouchEnableSet", 0.3f);
+		else
+			TouchBtn.touchEnable = true;
 	}
 
 	public void TouchEnableSet()

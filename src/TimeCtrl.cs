@@ -17,6 +17,11 @@ public class TimeCtrl : MonoBehaviour
 		StoryMgr.OnStoryFinish += OnStoryFinish;
 	}
 
+	void OnDestroy()
+	{
+		StoryMgr.OnStoryFinish -= OnStoryFinish;
+	}
+
 	void Update()
 	{
 		if(timer >= 0)

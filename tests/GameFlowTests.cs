@@ -122,6 +122,15 @@ public class GameFlowTests : GameTest
 		Assert.DoesNotContain("Exception", err.ToString());
 	}
 
+	[Fact] // Story: in a level with no story manager the console's Finish still takes every goal.
+	public void FinishWithoutStoryTakesTheGoals()
+	{
+		Scene.Build();
+		UnityEngine.Object.DestroyImmediate(Prefab<StoryMgr>("Level/Level000"));
+		Run("frames 2", "click Finish");
+		Assert.Equal("2/2", Label("GoalScore"));
+	}
+
 	[Fact] // TimeCtrl: the timer reads mm:ss past a minute and Reset stops it at 00:00.
 	public void TimerShowsMinutesAndSeconds()
 	{
@@ -148,7 +157,7 @@ public class GameFlowTests : GameTest
 		Run("frames 60", "enter player Level000/Goals/Goal0/Item", "enter player Level000/Goals/Goal1/Item");
 		Assert.True(State("LevelFinish", "LevelFinishInWait"));
 		Assert.False(Commands.Find("Canvas/HUD").activeSelf);
-		Assert.Equal(1, LocalPref.gameData.curLevel);
+		Assert.Equal((1, 1), (LocalPref.gameData.curLevel, LocalPref.gameData.maxLevel));
 		Assert.True(File.Exists(Path.Combine(dataPath, "prefs.bin")));
 		string time = Label("Timer");
 		Transform cvc = Commands.Find("CM vcam").transform;
@@ -220,6 +229,10 @@ public class GameFlowTests : GameTest
 		Assert.Equal("4/5", Label("StarScore"));
 		TestCtrl p = PlayerMgr.plyMgr.mainPlayer;
 		Assert.Equal((1, 4), (p.stat.goals, p.stat.stars));
+		Relaunch();
+		LocalPref.gameData.Reset(); // before any player has joined
+		Relaunch();
+		Assert.Equal((0, 0, 0), (LocalPref.gameData.curLevel, LocalPref.gameData.curGoal, LocalPref.gameData.curStar));
 	}
 
 	[Fact] // J11: a plain LocalPref keeps the progress in PlayerPrefs, saved with key L, across a restart.

@@ -62,6 +62,9 @@ public class PlayTests : GameTest
 		Run("enter player Level000/Floor", "frames 2");
 		Assert.False(p.inWater);
 		Assert.Equal(FaceCtrl.State.idle, p.faces.faceState);
+		p.faces.WinLoss(false);
+		Run("frames 2");
+		Assert.Equal(FaceCtrl.State.loss, p.faces.faceState);
 	}
 
 	[Fact] // TestCtrl: no jump off the ground, vSpeed on it, half of it standing in water.
@@ -194,6 +197,9 @@ public class PlayTests : GameTest
 		Assert.Equal(shop.mass, p.GetComponent<Rigidbody2D>().mass);
 		Assert.Equal(shop.mass, p.GetComponent<SoftObject>().Mass);
 		Assert.Equal(0.6f, p.GetComponent<CircleCollider2D>().radius);
+		shop.sprite = Sprite.Create(new Texture2D(64, 64, TextureFormat.RGBA32, false), new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f));
+		Run("exit player Level001/Shop/Item", "frames 60", "enter player Level001/Shop/Item");
+		Assert.Equal(shop.sprite, p.GetComponent<SoftSprite>().Face);
 	}
 
 	[Fact] // J9: the menu opens at the cost, slows time and shifts the aberration; Freeze is bought, stops npcs and animators, then ends.
@@ -249,6 +255,43 @@ public class PlayTests : GameTest
 		Assert.Equal(0f, menu.GetComponent<Graphic>().color.a);
 		Run("click AddStars", "click AddStars", "click AddStars", "frames 600", "click Skill", "frames 120", "click Skill1");
 		Assert.Equal("2/15", Hud("StarBar/StarScore"));
+		Run("click AddStars", "click AddStars", "click AddStars", "click AddStars", "frames 720", "click Skill", "frames 120");
+		Assert.True(menu.Open);
+		SkillMgr.Show(false);
+		Run("mouse 360 100", "frames 1", "mouseup", "frames 120");
+		Assert.False(menu.Open);
+		Assert.Equal((1f, true, 0f), (Time.timeScale, TouchBtn.touchEnable, menu.GetComponent<Graphic>().color.a));
+	}
+
+	class CountWork : GoalGetOperater { public int works; public override void Work() => works++; }
+
+	[Fact] // Level and GoalMgr: after a level load its story finish starts the level once and its last goal wins once.
+	public void NextLevelStartsAndWinsOnce()
+	{
+		Scene.Build();
+		var lv = (GameObject)Resources.Load("Level/Level001");
+		lv.GetComponent<Level>().gameStartOpe = new GoalGetOperater[] { lv.AddComponent<CountWork>() };
+		int wins = 0;
+		Play(1);
+		GoalMgr.OnWin += () => wins++;
+		Assert.Equal(1, Level.lvl.GetComponent<CountWork>().works);
+		Run("enter player Level001/Goals/Goal0/Item", "enter player Level001/Goals/Goal1/Item");
+		Assert.Equal(1, wins);
+	}
+
+	[Fact] // The scene loaded a second time: a star spent and a goal taken count once.
+	public void ReloadedSceneCountsOnce()
+	{
+		EngineHost.RegisterScene(Scene.Build);
+		for (int i = 0; i < 2; i++)
+		{
+			UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+			Frames(1);
+		}
+		Play();
+		Run("click AddStars", "click AddStars", "click Skill", "frames 120", "click Skill0", "frames 120", "enter player Level000/Goals/Goal0/Item");
+		Assert.Equal("3/10", Hud("StarBar/StarScore"));
+		Assert.Equal("1/2", Hud("GoalScore"));
 	}
 
 	[Fact] // J9 buffs: SuperJump doubles the jump and plays its effect, Regroup pulls the npc to the player; both end after their time.
