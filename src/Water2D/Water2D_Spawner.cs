@@ -92,7 +92,7 @@ namespace Water2D
 
         private void Awake()
         {
-            // Assigned in Awake so the static methods, and the instance.Spawn call in Start, can
+            // Assigned in Awake so the static methods can
             // find it; with several spawners the last one to awake is the one kept.
             instance = this;
         }
@@ -149,7 +149,7 @@ namespace Water2D
             // This counts the whole pool, not the drops active at the moment.
             AllBallsCount = WaterDropsObjects.Length;
 
-            instance.Spawn();
+            Spawn();
         }
 
         /// <summary>
