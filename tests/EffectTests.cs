@@ -208,13 +208,18 @@ public class EffectTests : GameTest
 		Assert.All(all.WaterDropsObjects, d => Assert.False(d.activeSelf));
 	}
 
-	[Fact] // Two spawners with a delay each launch their own drops.
-	public void Water_TwoSpawnersEachLaunchTheirOwn()
+	[Fact] // Two spawners with a delay each launch their own drops; a stop and run while the loop waits leaves one loop, one drop per delay.
+	public void Water_TwoSpawnersEachLaunchTheirOwn_RestartKeepsOneLoop()
 	{
 		Water2D_Spawner a = Spawner(0.25f), b = Spawner(0.25f);
 		Frames(1);
 		Assert.Equal(1, a.WaterDropsObjects.Count(d => d.activeSelf));
 		Assert.Equal(1, b.WaterDropsObjects.Count(d => d.activeSelf));
+		Frames(5);
+		Water2D_Spawner.StopSpawner();
+		Water2D_Spawner.RunSpawner();
+		Frames(18);
+		Assert.Equal(2, b.WaterDropsObjects.Count(d => d.activeSelf));
 	}
 
 	[Fact] // A light follows the player, a goal pulses in size and colour, a sound plays then its object goes, the cameras fit the screen and the UI shows the main camera's target.

@@ -3,8 +3,9 @@
  * hidden holder, scales each one, and then starts spawning right away. Spawn picks one of two
  * paths: when DelayBetweenParticles is zero it launches every inactive droplet at once; otherwise
  * a coroutine walks the pool again and again, relaunching any inactive droplet one per delay.
- * Restore deactivates every droplet and sets _breakLoop, which ends that coroutine. The static
- * instance is set in Awake, so RunSpawner and StopSpawner act on the spawner that awoke last.
+ * Restore deactivates every droplet and sets _breakLoop, which ends that coroutine; StopSpawner
+ * also stops the one Spawn last started. The static instance is set in Awake, so RunSpawner and
+ * StopSpawner act on the spawner that awoke last.
  */
 namespace Water2D
 {
@@ -81,6 +82,11 @@ namespace Water2D
         private bool _breakLoop;
 
         /// <summary>
+        /// The spawning loop Spawn last started, which StopSpawner stops
+        /// </summary>
+        private Coroutine _loop;
+
+        /// <summary>
         /// Power of color (Not used)
         /// </summary>
         public float colorPower = 1.0f;
@@ -114,9 +120,10 @@ namespace Water2D
             if (instance != null)
             {
                 // Restore sets _breakLoop, which the loop coroutine checks before each drop and
-                // then exits.
+                // then exits; a RunSpawner before then clears it, so the loop is stopped as well.
                 instance.Restore();
-                instance.StopCoroutine("loop");
+                if (instance._loop != null)
+                    instance.StopCoroutine(instance._loop);
             }
         }
 
@@ -165,7 +172,7 @@ namespace Water2D
                 return;
             }
             //With delay
-            StartCoroutine(loop(gameObject.transform.position, 0.0f, true));
+            _loop = StartCoroutine(loop(gameObject.transform.position, 0.0f, true));
         }
 
         /// <summary>

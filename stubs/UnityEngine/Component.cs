@@ -53,8 +53,7 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
-		// Unity stops by name only the coroutines started by name; the game starts none that way, so this stops nothing.
-		public void StopCoroutine(string methodName) { }
+		public void StopCoroutine(Coroutine routine) { routine.done = true; coroutines.Remove(routine); }
 		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
 	}
 
