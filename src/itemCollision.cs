@@ -28,7 +28,8 @@ public class itemCollision : MonoBehaviour
         if (hideStart)
         {
             coll.enabled = false;
-            sprite.color = hideColor;
+            if (sprite != null)
+                sprite.color = hideColor;
         }
     }
 
@@ -43,7 +44,8 @@ public class itemCollision : MonoBehaviour
             else if (f < 0)
                 f = 0;
 
-            sprite.color = Color.Lerp(orgColor, hideColor, f);
+            if (sprite != null)
+                sprite.color = Color.Lerp(orgColor, hideColor, f);
 
             if (timer >= hideTime)
             {
@@ -59,7 +61,8 @@ public class itemCollision : MonoBehaviour
             else if (f < 0)
                 f = 0;
 
-            sprite.color = Color.Lerp(hideColor, orgColor, f);
+            if (sprite != null)
+                sprite.color = Color.Lerp(hideColor, orgColor, f);
 
 
             if (timer >= showTime)

@@ -93,9 +93,11 @@ public class MechanismTests : GameTest
 		Assert.All(ys, y => Assert.InRange(y, 4f, 6f));
 	}
 
-	[Fact] // J15: a lever at its lower limit runs its workers; a breaker drops a mover and hands on to the next; a joint breaks.
+	[Fact] // J15: a lever at its lower limit runs its workers; a breaker drops a mover and hands on to the next; a joint breaks; a collider without a sprite toggles.
 	public void MechanismsToggleBreakAndHandOn()
 	{
+		TextWriter old = System.Console.Error, err = new StringWriter();
+		System.Console.SetError(err);
 		TestCtrl p = Player(new Vector3(3f, 0f, 0f));
 		var joint = Add<HingeJoint2D>("Lever", Vector3.zero);
 		joint.motor = new JointMotor2D { motorSpeed = 50f, maxMotorTorque = 100f };
@@ -120,7 +122,10 @@ public class MechanismTests : GameTest
 		block.next.StartMove = false;
 		var rope = Add<HingeJoint2D>("Rope", Vector3.zero);
 		rope.gameObject.AddComponent<JointBreaker>();
+		var shown = Add<BoxCollider2D>("Shown", Vector3.zero);
+		shown.gameObject.AddComponent<itemCollision>().showTime = 0.1f;
 		Frames(10);
+		Assert.False(shown.enabled);
 		Assert.False(phys.GetComponent<Collider2D>().enabled || phys.GetComponent<Rigidbody2D>().simulated || item.canFetch || sound.isPlaying);
 		joint.limitState = JointLimitState2D.LowerLimit;
 		Frames(1);
@@ -145,6 +150,8 @@ public class MechanismTests : GameTest
 		Assert.True(rope.enabled);
 		rope.SendMessage("OnTriggerEnter2D", p.GetComponent<Collider2D>());
 		Assert.False(rope.enabled);
+		System.Console.SetError(old);
+		Assert.DoesNotContain("Exception", err.ToString());
 	}
 
 	[Fact] // J16: flies hover, attack one a second and a hit drops one with the player's speed; a butterfly sways.
