@@ -9,7 +9,7 @@ public class RopeSeg : MonoBehaviour
 
 	private void OnCollisionStay2D(Collision2D col)
 	{
-		if (this.rigid.velocity.y > 0f && col.rigidbody.bodyType == RigidbodyType2D.Dynamic)
+		if (this.rigid.velocity.y > 0f && col.rigidbody != null && col.rigidbody.bodyType == RigidbodyType2D.Dynamic)
 		{
 			Vector2 velocity = col.rigidbody.velocity;
 			if (velocity.y > 0f)

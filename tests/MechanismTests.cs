@@ -93,7 +93,7 @@ public class MechanismTests : GameTest
 		Assert.All(ys, y => Assert.InRange(y, 4f, 6f));
 	}
 
-	[Fact] // J15: a lever at its lower limit runs its workers; a breaker drops a mover and hands on to the next; a joint breaks; a collider without a sprite toggles.
+	[Fact] // J15: a lever at its lower limit runs its workers; a breaker drops a mover and hands on to the next; a joint breaks; a collider without a sprite toggles; a rising rope segment speeds up what it touches.
 	public void MechanismsToggleBreakAndHandOn()
 	{
 		TextWriter old = System.Console.Error, err = new StringWriter();
@@ -124,6 +124,8 @@ public class MechanismTests : GameTest
 		rope.gameObject.AddComponent<JointBreaker>();
 		var shown = Add<BoxCollider2D>("Shown", Vector3.zero);
 		shown.gameObject.AddComponent<itemCollision>().showTime = 0.1f;
+		var seg = Add<Rigidbody2D>("Seg", Vector3.zero);
+		seg.gameObject.AddComponent<RopeSeg>();
 		Frames(10);
 		Assert.False(shown.enabled);
 		Assert.False(phys.GetComponent<Collider2D>().enabled || phys.GetComponent<Rigidbody2D>().simulated || item.canFetch || sound.isPlaying);
@@ -150,6 +152,13 @@ public class MechanismTests : GameTest
 		Assert.True(rope.enabled);
 		rope.SendMessage("OnTriggerEnter2D", p.GetComponent<Collider2D>());
 		Assert.False(rope.enabled);
+
+		seg.velocity = Vector2.up;
+		seg.SendMessage("OnCollisionStay2D", new Collision2D(Add<BoxCollider2D>("Ground", Vector3.zero)));
+		var ball = Add<Rigidbody2D>("Ball", Vector3.zero);
+		ball.velocity = Vector2.up;
+		seg.SendMessage("OnCollisionStay2D", new Collision2D(ball.gameObject.AddComponent<CircleCollider2D>()));
+		Assert.Equal(1.1f, ball.velocity.y, 3);
 		System.Console.SetError(old);
 		Assert.DoesNotContain("Exception", err.ToString());
 	}
