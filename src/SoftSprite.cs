@@ -2,7 +2,7 @@
  * Builds a mesh of two quads that share positions, each mapped to a neighbouring square cell of
  * the Face texture. It is drawn with its own Sprites/Default material on the chosen sorting layer.
  * Awake builds the mesh before calling SoftObject's Reset, so the mesh and orgVertices already
- * exist at that point. ForceUpdate rebuilds both while the object is active.
+ * exist at that point when Face is set. ForceUpdate rebuilds both while the object is active.
  */
 using UnityEngine;
 
@@ -86,7 +86,8 @@ public class SoftSprite : MonoBehaviour
     }
 	void UpdateTexture(Material material) 
 	{
-        material.mainTexture = Face.texture;
+        if(Face != null)
+            material.mainTexture = Face.texture;
 	}
 
 	public void ForceUpdate()

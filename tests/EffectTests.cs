@@ -28,7 +28,7 @@ public class EffectTests : GameTest
 
 	static Sprite Face() => Sprite.Create(new Texture2D(512, 256, TextureFormat.RGBA32, false), new Rect(0f, 0f, 512f, 256f), new Vector2(0.5f, 0.5f));
 
-	[Fact] // Sprites are placed along a line; a cosine mesh and edge collider follow a line; a linked line and a line point follow their ends; a soft sprite's mesh is cut from Face.
+	[Fact] // Sprites are placed along a line; a cosine mesh and edge collider follow a line; a linked line and a line point follow their ends; a soft sprite's mesh is cut from Face, also when Face comes after Awake.
 	public void LevelTools_BuildFromTheirLines()
 	{
 		GameObject blade = Inactive("Blade");
@@ -99,6 +99,13 @@ public class EffectTests : GameTest
 		Near(new Vector3(0.64f, 0.64f, 0f), v[3]);
 		Near(new Vector3(-0.64f, -0.64f, 0f), v[4]);
 		Assert.Same(soft.Face.texture, skin.GetComponent<MeshRenderer>().sharedMaterial.mainTexture);
+
+		var bare = new GameObject("Bare");
+		bare.AddComponent<SoftObject>();
+		var later = bare.AddComponent<SoftSprite>();
+		later.Face = Face();
+		later.ForceUpdate();
+		Assert.Same(later.Face.texture, bare.GetComponent<MeshRenderer>().sharedMaterial.mainTexture);
 	}
 
 	[Fact] // MazeGenerate leaves every free cell joined to the bottom row, the top row reached; blocks near the player flash, far ones stay clear.
