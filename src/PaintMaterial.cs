@@ -145,7 +145,7 @@ public class PaintMaterial : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		if (!this.fade && (collision.transform.GetComponent<StarItem>() || collision.transform.parent.GetComponent<TestCtrl>()))
+		if (!this.fade && (collision.transform.GetComponent<StarItem>() || (collision.transform.parent != null && collision.transform.parent.GetComponent<TestCtrl>())))
 		{
 			this.Paint(false);
 		}
