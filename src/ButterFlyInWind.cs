@@ -49,13 +49,13 @@ public class ButterFlyInWind : MonoBehaviour
                     randomTime = Random.Range(1, 5);
                 }
                 pos.x += Mathf.Cos(startTime * 2 * offset) * xwind;
-                if (pos.x > horLimit)
+                if (pos.x > orgPos.x + horLimit)
                 {
-                    pos.x = horLimit;
+                    pos.x = orgPos.x + horLimit;
                 }
-                else if (pos.x < -horLimit)
+                else if (pos.x < orgPos.x - horLimit)
                 {
-                    pos.x = -horLimit;
+                    pos.x = orgPos.x - horLimit;
                 }
 
                 if (pos.z > orgPos.z + verLimit)
