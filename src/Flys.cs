@@ -118,7 +118,7 @@ public class Flys : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        TestCtrl ctrl = collision.transform.parent.GetComponent<TestCtrl>();
+        TestCtrl ctrl = collision.transform.parent ? collision.transform.parent.GetComponent<TestCtrl>() : null;
         if(ctrl)
         {
 
