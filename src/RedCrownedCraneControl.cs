@@ -152,6 +152,7 @@ public class RedCrownedCraneControl : MonoBehaviour
 				this.noShakeTimer += Time.deltaTime;
 				if (this.noShakeTimer > shakeLimit)
 				{
+					this.noShakeTimer = 0f;
 					this.cam.shakeOffset = UnityEngine.Random.Range(0.001f, 0.003f);
 					shakeLimit = UnityEngine.Random.Range(2f, 5f);
 				}
