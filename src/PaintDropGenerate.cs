@@ -41,7 +41,7 @@ public class PaintDropGenerate : GoalGetOperater
             if (generateTimer <= 0)
             {
                 GameObject obj = (GameObject)GameObject.Instantiate(dropPrefab, transform);
-                obj.transform.position = transform.localPosition + new Vector3(Random.Range(generateAreaOffset.x - 0.5f * generateAreaSize.x, generateAreaOffset.x + 0.5f * generateAreaSize.x),
+                obj.transform.position = transform.position + new Vector3(Random.Range(generateAreaOffset.x - 0.5f * generateAreaSize.x, generateAreaOffset.x + 0.5f * generateAreaSize.x),
                     Random.Range(generateAreaOffset.y - 0.5f * generateAreaSize.y, generateAreaOffset.y + 0.5f * generateAreaSize.y), -0.1f);
                 curGenereate++;
                 generateTimer = Mathf.Lerp(generateMaxTime, generateMinTime, (float)curGenereate / totGenereate);
