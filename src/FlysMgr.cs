@@ -49,7 +49,7 @@ public class FlysMgr : GoalGetOperater
             if (moveTimer <= 0)
             {
                 moveTimer = moveRate;
-                float move = moveSpeed * Time.deltaTime;
+                float move = moveSpeed * moveRate;
                 curMoveDist += move;
                 if(Mathf.Abs(curMoveDist) > moveDist)
                 {
@@ -57,7 +57,7 @@ public class FlysMgr : GoalGetOperater
                 }
                 for(int i = attackIdx; i < flys.Length; ++i)
                 {
-                    flys[i].Move(moveSpeed * Time.deltaTime);
+                    flys[i].Move(moveSpeed * moveRate);
                 }
                 for (int i = 0; i < attackIdx; ++i)
                 {
