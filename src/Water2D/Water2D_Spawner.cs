@@ -98,8 +98,8 @@ namespace Water2D
 
         private void Awake()
         {
-            // Assigned in Awake so the static methods can
-            // find it; with several spawners the last one to awake is the one kept.
+            // Assigned in Awake so the static methods can find it; with several spawners the last
+            // one to awake is the one kept.
             instance = this;
         }
 
