@@ -17,7 +17,7 @@ public class FlowEffect : MonoBehaviour
 	private void Start()
 	{
 		this.trans = base.GetComponent<RectTransform>();
-		this.startTheta = UnityEngine.Random.Range(0f, 6.28318548f);
+		this.startTheta = UnityEngine.Random.Range(0f, Mathf.PI * 2f);
 		this.orgPos = this.trans.anchoredPosition;
 	}
 

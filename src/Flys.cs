@@ -46,7 +46,7 @@ public class Flys : MonoBehaviour
         {
             Vector3 diff = transform.position - PlayerMgr.plyMgr.mainPlayer.transform.position - Vector3.up;
             float anglediff = Vector3.Angle(-diff, transform.up);
-            float angleMove = 57.29578f * Time.deltaTime * anglediff / 15;
+            float angleMove = Mathf.Rad2Deg * Time.deltaTime * anglediff / 15;
             if(anglediff < angleMove)
             {
                 angleMove = anglediff;

@@ -39,7 +39,7 @@ public class PaintMaterial : MonoBehaviour
 			Transform parent = base.transform.parent;
 			if (parent != null)
 			{
-				float f = -parent.eulerAngles.z * 0.0174532924f;
+				float f = -parent.eulerAngles.z * Mathf.Deg2Rad;
 				Vector4 value;
 				value.x = Mathf.Cos(f);
 				value.y = -Mathf.Sin(f);

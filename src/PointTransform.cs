@@ -39,7 +39,7 @@ public class PointTransform : MonoBehaviour
 			{
 				Vector3 vector2 = this.points2D[j + 1] - this.points2D[j];
 				this.colliders[j].position = this.points2D[j] + vector2 * 0.5f;
-				float z = 57.29578f * Mathf.Atan2(vector2.y, vector2.x);
+				float z = Mathf.Rad2Deg * Mathf.Atan2(vector2.y, vector2.x);
 				this.colliders[j].localEulerAngles = new Vector3(0f, 0f, z);
 				this.colliders[j].localScale = new Vector3(vector2.magnitude, 1f, 1f);
 			}

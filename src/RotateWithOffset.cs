@@ -11,7 +11,7 @@ public class RotateWithOffset : MonoBehaviour
 	private void Update()
 	{
 		Vector3 zero = Vector3.zero;
-		zero.z = 57.29578f * (this.orgPos - base.transform.position.x) * 0.5f / this.radius;
+		zero.z = Mathf.Rad2Deg * (this.orgPos - base.transform.position.x) * 0.5f / this.radius;
 		base.transform.localEulerAngles = zero;
 	}
 

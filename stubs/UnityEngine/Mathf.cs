@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		public const float PI = MathF.PI;
 		public const float Deg2Rad = MathF.PI / 180f;
-		public const float Rad2Deg = 180f / MathF.PI;
+		public const float Rad2Deg = 57.29578f; // Unity's value; 180f / MathF.PI rounds one step below it
 		public static float Sin(float f) => MathF.Sin(f);
 		public static float Cos(float f) => MathF.Cos(f);
 		public static float Atan2(float y, float x) => MathF.Atan2(y, x);
