@@ -30,11 +30,11 @@ public class Console : MonoBehaviour
 		{
 			this.frames++;
 			float realtimeSinceStartup = Time.realtimeSinceStartup;
-			if ((double)realtimeSinceStartup > this.lastInterval + (double)this.updateInterval)
+			if (realtimeSinceStartup > this.lastInterval + this.updateInterval)
 			{
-				this.fps = (float)((double)this.frames / ((double)realtimeSinceStartup - this.lastInterval));
+				this.fps = (float)(this.frames / (realtimeSinceStartup - this.lastInterval));
 				this.frames = 0;
-				this.lastInterval = (double)realtimeSinceStartup;
+				this.lastInterval = realtimeSinceStartup;
 				this.text.text = "FPS: " + this.fps.ToString("F1");
 			}
 		}

@@ -11,8 +11,8 @@ public class PointTransform : MonoBehaviour
 			Vector3 right = this.canvas.right;
 			Vector3 up = this.canvas.up;
 			Vector3 lossyScale = this.canvas.lossyScale;
-			float pixelWidth = (float)this.cam.pixelWidth;
-			float pixelHeight = (float)this.cam.pixelHeight;
+			float pixelWidth = this.cam.pixelWidth;
+			float pixelHeight = this.cam.pixelHeight;
 			float num = pixelWidth * 0.5f;
 			float num2 = pixelHeight * 0.5f;
 			Vector2 vector;

@@ -17,8 +17,8 @@ public sealed class RealisticRainDropRenderer : PostProcessEffectRenderer<Realis
 		if (this.shader != null)
 		{
 			PropertySheet propertySheet = iContext.propertySheets.Get(this.shader);
-			propertySheet.properties.SetVector("_Params", new Vector4((float)base.settings.fade, (float)base.settings.intensity, 0f, 0f));
-			int num = 4 - (int)base.settings.rtQuality + 1;
+			propertySheet.properties.SetVector("_Params", new Vector4(base.settings.fade, base.settings.intensity, 0f, 0f));
+			int num = 4 - base.settings.rtQuality + 1;
 			RenderTexture temporary = RenderTexture.GetTemporary(iContext.screenWidth / num, iContext.screenHeight / num, 0, iContext.sourceFormat);
 			iContext.command.Blit(iContext.source, temporary);
 			propertySheet.properties.SetTexture("_MainTex", temporary);

@@ -72,7 +72,7 @@ public class RedCrownedCraneControl : MonoBehaviour
 				{
 					this.curSpeed = this.speed;
 				}
-				float num = (float)MainCamera.mainCam.getPixelPosition(PlayerMgr.plyMgr.mainPlayer.transform.position).x - (float)Screen.width * 0.5f;
+				float num = MainCamera.mainCam.getPixelPosition(PlayerMgr.plyMgr.mainPlayer.transform.position).x - Screen.width * 0.5f;
 				this.horSpeed += ((num < 0f) ? (-Time.deltaTime * this.turnSpeed) : 0f);
 				this.horSpeed += ((num > 0f) ? (Time.deltaTime * this.turnSpeed) : 0f);
 				if (this.horSpeed > 1f)

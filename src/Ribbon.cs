@@ -15,7 +15,7 @@ public class Ribbon : MonoBehaviour
 		{
 			this.turbTable.Add(UnityEngine.Random.Range(-1f, 1f));
 			this.turbCurTable.Add(0f);
-			this.turbPoint.Add(new Vector3(this.length * (float)i / (float)(this.lines.positionCount - 1), 0f, 0f));
+			this.turbPoint.Add(new Vector3(this.length * i / (this.lines.positionCount - 1), 0f, 0f));
 		}
 		this.Compute();
 	}
@@ -38,7 +38,7 @@ public class Ribbon : MonoBehaviour
 		position.y = 0f;
 		vector.z = 0f;
 		int positionCount = this.lines.positionCount;
-		float num = this.length / (float)(positionCount - 1);
+		float num = this.length / (positionCount - 1);
 		float num2 = num * num;
 		Vector3 vector2;
 		vector2.x = Mathf.Cos(this.windRot);
@@ -52,17 +52,17 @@ public class Ribbon : MonoBehaviour
 		Vector3 vector3;
 		for (int i = 1; i < positionCount; i++)
 		{
-			float num4 = Mathf.Abs(this.windPeriod * (float)i - Time.time * this.windSpeed);
-			num4 /= (float)positionCount;
-			num4 -= (float)((int)num4);
-			num4 *= (float)positionCount;
+			float num4 = Mathf.Abs(this.windPeriod * i - Time.time * this.windSpeed);
+			num4 /= positionCount;
+			num4 -= (int)num4;
+			num4 *= positionCount;
 			int num5 = (int)num4;
 			int num6 = num5 + 1;
 			if (num6 >= positionCount)
 			{
 				num6 = 0;
 			}
-			this.turbCurTable[i] = Mathf.Lerp(this.turbTable[num5], this.turbTable[num6], num4 - (float)((int)num4)) * this.turbulent;
+			this.turbCurTable[i] = Mathf.Lerp(this.turbTable[num5], this.turbTable[num6], num4 - (int)num4) * this.turbulent;
 			Vector3 vector4 = this.turbPoint[i];
 			vector4 += vector2 * num3;
 			vector3 = vector - vector4;

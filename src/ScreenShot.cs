@@ -14,7 +14,7 @@ public class ScreenShot : MonoBehaviour
 	private IEnumerator DoScreenShot()
 	{
 		yield return new WaitForEndOfFrame(); 
-		Rect area = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
+		Rect area = new Rect(0f, 0f, Screen.width, Screen.height);
 		Texture2D texture2D = new Texture2D((int)area.width, (int)area.height, TextureFormat.RGB24, false);
 		texture2D.ReadPixels(area, 0, 0);
 		texture2D.Apply();

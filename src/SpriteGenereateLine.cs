@@ -61,7 +61,7 @@ public class SpriteGenereateLine : MonoBehaviour
 						UnityEngine.Random.Range(-randomRot, randomRot));
 					GameObject prefab = spritesObjs[UnityEngine.Random.Range(0, count)];
 					GameObject ins;
-					ins = (GameObject)Instantiate(prefab, 
+					ins = Instantiate(prefab, 
 						lr.useWorldSpace ? pos : lr.transform.TransformPoint(pos), 
 						(lr.useWorldSpace ? prefab.transform.rotation : lr.transform.rotation * prefab.transform.rotation) * rot, transform);
 

@@ -20,7 +20,7 @@ public class TouchBtn : MonoBehaviour
 
 	public static bool rowTouchTest()
 	{
-		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began && !TouchBtn.mouseOnUI(Input.GetTouch(0).position) && (float)Input.GetTouch(0).position.y < Screen.height)
+		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began && !TouchBtn.mouseOnUI(Input.GetTouch(0).position) && Input.GetTouch(0).position.y < Screen.height)
 		{
 			return true;
 		}
@@ -33,7 +33,7 @@ public class TouchBtn : MonoBehaviour
 
 	public static bool rowTouchUpTest()
 	{
-		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended && !TouchBtn.mouseOnUI(Input.GetTouch(0).position) && (float)Input.GetTouch(0).position.y < Screen.height * 0.9f)
+		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended && !TouchBtn.mouseOnUI(Input.GetTouch(0).position) && Input.GetTouch(0).position.y < Screen.height * 0.9f)
 		{
 			return true;
 		}
