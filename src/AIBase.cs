@@ -4,7 +4,7 @@ using UnityEngine;
 public class AIBase : MonoBehaviour
 {
     protected TestCtrl npc;
-    protected bool runing;
+    protected bool running;
     protected bool moveLeft;
     protected bool moveRight;
     protected bool moveUp;
@@ -25,7 +25,7 @@ public class AIBase : MonoBehaviour
 
     protected virtual void Update()
     {
-        if (runing && Time.time - updateTimer > updateFreq)
+        if (running && Time.time - updateTimer > updateFreq)
         {
             updateTimer = Time.time;
             AIUpdate();
@@ -39,12 +39,12 @@ public class AIBase : MonoBehaviour
 
     protected virtual void AIStart()
     {
-        runing = true;
+        running = true;
     }
 
     protected virtual void AIStop()
     {
-        runing = false;
+        running = false;
 
         moveLeft = false;
         moveRight = false;

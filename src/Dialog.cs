@@ -46,7 +46,7 @@ public class Dialog : MonoBehaviour
 		if (this.working)
 		{
 			this.timer += Time.deltaTime;
-			if (TouchBtn.rowTouchTest() || TouchBtn.RowKeyBoard(KeyCode.Space) || TouchBtn.RowKeyBoard(KeyCode.Mouse0))
+			if (TouchBtn.rawTouchTest() || TouchBtn.RawKeyBoard(KeyCode.Space) || TouchBtn.RawKeyBoard(KeyCode.Mouse0))
 			{
 				this.Finish();
 			}
@@ -87,7 +87,7 @@ public class Dialog : MonoBehaviour
 		}
 	}
 
-	public void SetDialg(string t, string d, Vector3 pos)
+	public void SetDialog(string t, string d, Vector3 pos)
 	{
 		for (int i = 0; i < this.gcomp.Length; i++)
 		{

@@ -5,7 +5,7 @@ public class HingeJointTrigger : MonoBehaviour {
     public OperateWorker[] loop;
     public OperateWorker[] done;
     private HingeJoint2D joint;
-    private JointMotor2D moter;
+    private JointMotor2D orgMotor;
     bool reach;
     bool allDone = false;
 
@@ -13,7 +13,7 @@ public class HingeJointTrigger : MonoBehaviour {
     void Start () {
 		joint = GetComponent<HingeJoint2D>();
         allDone = false;
-        moter = joint.motor;
+        orgMotor = joint.motor;
     }
 	
 	// Update is called once per frame
@@ -27,7 +27,7 @@ public class HingeJointTrigger : MonoBehaviour {
                         }
                     }
                     reach = true;
-                    JointMotor2D motor = moter; motor.maxMotorTorque = 10000; joint.motor = motor;
+                    JointMotor2D motor = orgMotor; motor.maxMotorTorque = 10000; joint.motor = motor;
                     for (int a = 0; a < loop.Length; ++a){
                         if (loop[a] != null && loop[a].enabled) {
                             loop[a].Work(transform);
@@ -37,7 +37,7 @@ public class HingeJointTrigger : MonoBehaviour {
             } else {
                 if (joint.limitState == JointLimitState2D.UpperLimit) {
                     reach = false;
-                    joint.motor = moter;
+                    joint.motor = orgMotor;
                 }
             }
             allDone = true;

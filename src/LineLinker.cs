@@ -24,7 +24,7 @@ public class LineLinker : MonoBehaviour {
 
 			if(touchBreak)
 			{
-				if(line.enabled && intersetChar(s,e))
+				if(line.enabled && intersectChar(s,e))
 				{
 					if(sound!=null)
 					{
@@ -42,7 +42,7 @@ public class LineLinker : MonoBehaviour {
 		}
 	}
 
-	public bool intersetChar(Vector3 ls,Vector3 le)
+	public bool intersectChar(Vector3 ls,Vector3 le)
 	{
 		if(PlayerMgr.plyMgr.mainPlayer!=null)
 		{

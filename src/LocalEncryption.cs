@@ -7,17 +7,17 @@ public class LocalEncryption : LocalPref
 {
     public override void Save()
     {
-        FecthData();
+        FetchData();
 
         FileStream filestream = new FileStream(Application.persistentDataPath + "/prefs.bin", FileMode.OpenOrCreate);
         var formatter = new BinaryWriter(filestream);
         List<byte> temp = new List<byte>();
         int idx = 0;
-        WirteByteInt(this.curLevel, formatter, temp, ref idx);
-        WirteByteInt(this.maxLevel, formatter, temp, ref idx);
-        WirteByteInt(this.curGoal, formatter, temp, ref idx);
-        WirteByteInt(this.curStar, formatter, temp, ref idx);
-        WirteByteInt(this.curFellow, formatter, temp, ref idx);
+        WriteByteInt(this.curLevel, formatter, temp, ref idx);
+        WriteByteInt(this.maxLevel, formatter, temp, ref idx);
+        WriteByteInt(this.curGoal, formatter, temp, ref idx);
+        WriteByteInt(this.curStar, formatter, temp, ref idx);
+        WriteByteInt(this.curFellow, formatter, temp, ref idx);
 
         Write(formatter, temp);
 
@@ -25,7 +25,7 @@ public class LocalEncryption : LocalPref
         filestream.Close();
     }
 
-    void WirteByteInt(int v, BinaryWriter w, List<byte> temp, ref int idx)
+    void WriteByteInt(int v, BinaryWriter w, List<byte> temp, ref int idx)
     {
         byte END = 0xff;
         byte[] bytes = BitConverter.GetBytes((float)v+(17+31*(idx++)));

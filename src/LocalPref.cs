@@ -41,7 +41,7 @@ public class LocalPref : MonoBehaviour
         Save();
     }
 
-    public virtual void FecthData()
+    public virtual void FetchData()
     {
         curLevel = LevelMgr.levelMgr.curLevelIdx + 1;
         if (!LevelMgr.levelMgr.findLevel(curLevel))
@@ -59,7 +59,7 @@ public class LocalPref : MonoBehaviour
 
     public virtual void Save()
     {
-        FecthData();
+        FetchData();
         PlayerPrefs.SetInt("curLevel", this.curLevel);
         PlayerPrefs.SetInt("maxLevel", this.maxLevel);
         PlayerPrefs.SetInt("curGoal", this.curGoal);

@@ -8,7 +8,7 @@ public class PaintDropGenerate : GoalGetOperater
     public Vector3 generateAreaSize = Vector3.one;
 
     public int totGenereate = 100;
-    private int curGenereate = 0;
+    private int curGenerate = 0;
 
     public float generateMaxTime = 3f;
     public float generateMinTime = 0.3f;
@@ -19,13 +19,13 @@ public class PaintDropGenerate : GoalGetOperater
     // Use this for initialization
     void Start()
     {
-        curGenereate = totGenereate;
+        curGenerate = totGenereate;
     }
 
     public override void Work()
     {
         generateTimer = generateMaxTime;
-        curGenereate = 0;
+        curGenerate = 0;
         TweenEular tw = GetComponent<TweenEular>();
         if (tw)
         {
@@ -35,7 +35,7 @@ public class PaintDropGenerate : GoalGetOperater
 
     protected override void Update()
     {
-        if (curGenereate< totGenereate && TouchBtn.touchEnable)
+        if (curGenerate< totGenereate && TouchBtn.touchEnable)
         {
             generateTimer -= Time.deltaTime;
             if (generateTimer <= 0)
@@ -43,9 +43,9 @@ public class PaintDropGenerate : GoalGetOperater
                 GameObject obj = (GameObject)GameObject.Instantiate(dropPrefab, transform);
                 obj.transform.position = transform.position + new Vector3(Random.Range(generateAreaOffset.x - 0.5f * generateAreaSize.x, generateAreaOffset.x + 0.5f * generateAreaSize.x),
                     Random.Range(generateAreaOffset.y - 0.5f * generateAreaSize.y, generateAreaOffset.y + 0.5f * generateAreaSize.y), -0.1f);
-                curGenereate++;
-                generateTimer = Mathf.Lerp(generateMaxTime, generateMinTime, (float)curGenereate / totGenereate);
-                if(curGenereate== totGenereate)
+                curGenerate++;
+                generateTimer = Mathf.Lerp(generateMaxTime, generateMinTime, (float)curGenerate / totGenereate);
+                if(curGenerate== totGenereate)
                 {
                     if (goal != null)
                     {

@@ -24,14 +24,14 @@ public class PlayerMgr : MonoBehaviour
 
 	public static void AddTestAIPlayer()
 	{
-		string nikeName = "Test";
-		nikeName += ++PlayerMgr.id;
-		PlayerMgr.plyMgr.JoinGame(nikeName, PlayerMgr.id, false);
+		string nickName = "Test";
+		nickName += ++PlayerMgr.id;
+		PlayerMgr.plyMgr.JoinGame(nickName, PlayerMgr.id, false);
 	}
 
-	public TestCtrl JoinGame(string nikeName, int id, bool bot)
+	public TestCtrl JoinGame(string nickName, int id, bool bot)
 	{
-		return this.createPlayer(id, nikeName, bot);
+		return this.createPlayer(id, nickName, bot);
 	}
 
 	public void LeaveGame(int id)
@@ -81,15 +81,15 @@ public class PlayerMgr : MonoBehaviour
 		this.respawnCounter++;
 	}
 
-	public TestCtrl createPlayer(int id, string nikeName, bool bot)
+	public TestCtrl createPlayer(int id, string nickName, bool bot)
 	{
 		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Player1"), LevelMgr.levelMgr.spawnPoints[0].position + new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f) * LevelMgr.levelMgr.spawnPointWidth, 0f, 0f), Quaternion.identity) as GameObject;
 		gameObject.transform.parent = base.transform;
 		TestCtrl component = gameObject.GetComponent<TestCtrl>();
 		component.bot = bot;
-		if (nikeName != null)
+		if (nickName != null)
 		{
-			component.text.text = nikeName;
+			component.text.text = nickName;
 		}
 		component.id = id;
 		this.players.Add(component);

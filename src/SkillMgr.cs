@@ -209,7 +209,7 @@ public class SkillMgr : MonoBehaviour
                     rect.sizeDelta = sizeDelta;
                 }
                 // A touch or a mouse press outside the UI cancels without choosing a skill.
-                if (TouchBtn.rowTouchTest() || TouchBtn.rowMouseDownOutUI())
+                if (TouchBtn.rawTouchTest() || TouchBtn.rawMouseDownOutUI())
                 {
                     SkillSelect(-1);
                     return;

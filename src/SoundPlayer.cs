@@ -7,7 +7,7 @@ using UnityEngine;
 [RequireComponent(typeof(AudioSource))]
 public class SoundPlayer : MonoBehaviour
 {
-	public static string globleSound;
+	public static string globalSound;
 	public bool autoPlay = true;
 	public bool autoFinish = true;
 	public AudioClip[] audios;
@@ -47,7 +47,7 @@ public class SoundPlayer : MonoBehaviour
 					if(Time.time - globalSoundTimer >= globalSoundDuration)
 					{
 						audiosource.Play();
-						globleSound = audiosource.clip.name;
+						globalSound = audiosource.clip.name;
 					}
 				}
 				globalSoundTimer = Time.time;

@@ -63,7 +63,7 @@ public class StoryMgr : MonoBehaviour
 		{
 			int pi = story[ci].dialogPanel;
 			if(pi >= 0 && pi < UIMgr.UImgr.dialogs.Count)
-				UIMgr.UImgr.dialogs[pi].SetDialg(story[ci].name, story[ci].dialog, story[ci].talkerPos);
+				UIMgr.UImgr.dialogs[pi].SetDialog(story[ci].name, story[ci].dialog, story[ci].talkerPos);
 		}
 	}
 

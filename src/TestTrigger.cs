@@ -4,8 +4,8 @@ public class TestTrigger : MonoBehaviour
 {
 	public TestCtrl ctrl;
 
-	float climp = 90;
-	float climpy;
+	float climbAngle = 90;
+	float climbNormalY;
 
 	static private ContactPoint2D[] cp2d = new ContactPoint2D[1024];
 
@@ -15,7 +15,7 @@ public class TestTrigger : MonoBehaviour
 	void Start()
 	{
 		charColLayer = LayerMask.NameToLayer("CharCol");
-		climpy = - Mathf.Cos(Mathf.Deg2Rad * climp);
+		climbNormalY = - Mathf.Cos(Mathf.Deg2Rad * climbAngle);
 	}
 
 	private void OnTriggerStay2D(Collider2D collision) 
@@ -30,7 +30,7 @@ public class TestTrigger : MonoBehaviour
 			for(int i = 0; i < cc; i++)
 			{
 				if(Level.lvl.pushWall || 
-					(cp2d[i].normal.y < climpy && collision.gameObject.tag != "Wall"))
+					(cp2d[i].normal.y < climbNormalY && collision.gameObject.tag != "Wall"))
 				{
 					ctrl.touchNor = -cp2d[i].normal;
 					ctrl.touch = true;

@@ -18,7 +18,7 @@ public class TouchBtn : MonoBehaviour
 		TouchBtn.acceSpt = SystemInfo.supportsAccelerometer;
 	}
 
-	public static bool rowTouchTest()
+	public static bool rawTouchTest()
 	{
 		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began && !TouchBtn.mouseOnUI(Input.GetTouch(0).position) && Input.GetTouch(0).position.y < Screen.height)
 		{
@@ -31,7 +31,7 @@ public class TouchBtn : MonoBehaviour
 		return false;
 	}
 
-	public static bool rowTouchUpTest()
+	public static bool rawTouchUpTest()
 	{
 		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended && !TouchBtn.mouseOnUI(Input.GetTouch(0).position) && Input.GetTouch(0).position.y < Screen.height * 0.9f)
 		{
@@ -66,7 +66,7 @@ public class TouchBtn : MonoBehaviour
         return false;
     }
 
-    public static bool rowMouseDownOutUI() {
+    public static bool rawMouseDownOutUI() {
 		if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
 		{
 			if (!TouchBtn.mouseOnUI(Input.mousePosition))
@@ -93,12 +93,12 @@ public class TouchBtn : MonoBehaviour
 
 	public static bool TouchUpTest()
 	{
-		return TouchBtn.touchEnable && TouchBtn.rowTouchUpTest();
+		return TouchBtn.touchEnable && TouchBtn.rawTouchUpTest();
 	}
 
 	public static bool TouchTest()
 	{
-		return TouchBtn.touchEnable && TouchBtn.rowTouchTest();
+		return TouchBtn.touchEnable && TouchBtn.rawTouchTest();
 	}
 
 	public static float AccePower()
@@ -116,20 +116,20 @@ public class TouchBtn : MonoBehaviour
 
 	public static bool KeyBoard(KeyCode key)
 	{
-		return TouchBtn.touchEnable && TouchBtn.RowKeyBoard(key);
+		return TouchBtn.touchEnable && TouchBtn.RawKeyBoard(key);
 	}
 
-	public static bool RowKeyBoard(KeyCode key)
+	public static bool RawKeyBoard(KeyCode key)
 	{
 		return Input.GetKey(key);
 	}
 
-	public static bool RowKeyDown(KeyCode key)
+	public static bool RawKeyDown(KeyCode key)
 	{
 		return Input.GetKeyDown(key);
 	}
 
-	public static bool RowAnyKeyDown()
+	public static bool RawAnyKeyDown()
 	{
 		return Input.anyKeyDown;
 	}

@@ -10,25 +10,25 @@ public class WindJoint : MonoBehaviour
 
     private HingeJoint2D joint;
 
-    private JointMotor2D moter;
+    private JointMotor2D motor;
 
-    private float moterSpeed;
+    private float motorSpeed;
 
-    private float moterForce;
+    private float motorForce;
 
     private void Start()
     {
         joint = GetComponent<HingeJoint2D>();
-        moter = joint.motor;
-        moterSpeed = joint.motor.motorSpeed;
-        moterForce = joint.motor.maxMotorTorque;
+        motor = joint.motor;
+        motorSpeed = joint.motor.motorSpeed;
+        motorForce = joint.motor.maxMotorTorque;
     }
 
     private void Update()
     {
         float num = Mathf.Sin(Mathf.Sin(Time.time * freq) * power);
 
-        moter.maxMotorTorque = num * moterForce + baseForce;
-        joint.motor = moter;
+        motor.maxMotorTorque = num * motorForce + baseForce;
+        joint.motor = motor;
     }
 }

@@ -271,7 +271,7 @@ public class EffectTests : GameTest
 
 		snd.SetActive(true);
 		Assert.True(src.isPlaying);
-		Assert.Equal("Pop", SoundPlayer.globleSound);
+		Assert.Equal("Pop", SoundPlayer.globalSound);
 		Frames(60);
 		Assert.False(snd);
 
