@@ -11,22 +11,22 @@ public class PaintMaterial : MonoBehaviour
 		this.sprite = base.GetComponentsInChildren<SpriteRenderer>();
 		float angle = UnityEngine.Random.Range(-30f, 30f);
 		this.tgtScale = UnityEngine.Random.Range(0.4f, 0.8f);
-		int num = UnityEngine.Random.Range(0, this.drops.Length);
+		int dropIdx = UnityEngine.Random.Range(0, this.drops.Length);
 		if (this.sprite.Length != 0)
 		{
 			this.sprite[0].transform.localEulerAngles = new Vector3(0f, 0f, angle);
 			this.sprite[0].transform.localScale *= this.tgtScale * 4f;
 			for (int i = 0; i < this.sprite.Length; i++)
 			{
-				this.sprite[i].sprite = this.drops[num];
+				this.sprite[i].sprite = this.drops[dropIdx];
 			}
 		}
 		this.partsys = base.GetComponent<ParticleSystem>();
 		this.coll = base.GetComponent<Collider2D>();
-		ParticleSystemRenderer component = base.GetComponent<ParticleSystemRenderer>();
-		if (component != null)
+		ParticleSystemRenderer particleRenderer = base.GetComponent<ParticleSystemRenderer>();
+		if (particleRenderer != null)
 		{
-			this.mtl = component.material;
+			this.mtl = particleRenderer.material;
 		}
 		this.fade = false;
 		this.timer = this.time;
@@ -39,10 +39,10 @@ public class PaintMaterial : MonoBehaviour
 			Transform parent = base.transform.parent;
 			if (parent != null)
 			{
-				float f = -parent.eulerAngles.z * Mathf.Deg2Rad;
+				float angle = -parent.eulerAngles.z * Mathf.Deg2Rad;
 				Vector4 value;
-				value.x = Mathf.Cos(f);
-				value.y = -Mathf.Sin(f);
+				value.x = Mathf.Cos(angle);
+				value.y = -Mathf.Sin(angle);
 				value.z = -value.y;
 				value.w = value.x;
 				this.mtl.SetVector("_World2Obj", value);
@@ -79,16 +79,16 @@ public class PaintMaterial : MonoBehaviour
 				}
 				if (this.sprite.Length != 0)
 				{
-					float num = this.sprite[0].transform.localScale.x;
-					if (num > this.tgtScale)
+					float scale = this.sprite[0].transform.localScale.x;
+					if (scale > this.tgtScale)
 					{
-						num -= Time.deltaTime * 10f;
-						if (num <= this.tgtScale)
+						scale -= Time.deltaTime * 10f;
+						if (scale <= this.tgtScale)
 						{
-							num = this.tgtScale;
+							scale = this.tgtScale;
 						}
-						this.sprite[0].transform.localScale = Vector3.one * num;
-						if (this.tween != null && num == this.tgtScale)
+						this.sprite[0].transform.localScale = Vector3.one * scale;
+						if (this.tween != null && scale == this.tgtScale)
 						{
 							this.tween.enabled = true;
 						}
@@ -99,45 +99,45 @@ public class PaintMaterial : MonoBehaviour
 				}
 				if (this.sprite.Length > 1)
 				{
-					Color color2 = Color.Lerp(Color.black, Color.white, Mathf.Min(this.timer, 1f));
-					color2.a = this.sprite[1].color.a;
-					this.sprite[1].color = color2;
+					Color color = Color.Lerp(Color.black, Color.white, Mathf.Min(this.timer, 1f));
+					color.a = this.sprite[1].color.a;
+					this.sprite[1].color = color;
 				}
 				for (int i = 0; i < this.sprite.Length; i++)
 				{
-					Color color3 = this.sprite[i].color;
-					color3.a += Time.deltaTime * 3f;
-					if (color3.a > 1f)
+					Color color = this.sprite[i].color;
+					color.a += Time.deltaTime * 3f;
+					if (color.a > 1f)
 					{
-						color3.a = 1f;
+						color.a = 1f;
 					}
-					this.sprite[i].color = color3;
+					this.sprite[i].color = color;
 				}
 			}
 			else
 			{
 				if (this.sprite.Length != 0)
 				{
-					float num2 = this.sprite[0].transform.localScale.x;
-					if (num2 > 0f)
+					float scale = this.sprite[0].transform.localScale.x;
+					if (scale > 0f)
 					{
-						num2 -= Time.deltaTime * 10f;
-						if (num2 <= 0f)
+						scale -= Time.deltaTime * 10f;
+						if (scale <= 0f)
 						{
-							num2 = 0f;
+							scale = 0f;
 						}
-						this.sprite[0].transform.localScale = Vector3.one * num2;
+						this.sprite[0].transform.localScale = Vector3.one * scale;
 					}
 				}
 				for (int j = 0; j < this.sprite.Length; j++)
 				{
-					Color color4 = this.sprite[j].color;
-					color4.a -= Time.deltaTime * 5f;
-					if (color4.a < 0f)
+					Color color = this.sprite[j].color;
+					color.a -= Time.deltaTime * 5f;
+					if (color.a < 0f)
 					{
-						color4.a = 0f;
+						color.a = 0f;
 					}
-					this.sprite[j].color = color4;
+					this.sprite[j].color = color;
 				}
 			}
 		}
@@ -166,10 +166,10 @@ public class PaintMaterial : MonoBehaviour
 			this.tween.enabled = false;
 			if (miss)
 			{
-				ParticleSystemRenderer component = base.GetComponent<ParticleSystemRenderer>();
-				if (component != null)
+				ParticleSystemRenderer particleRenderer = base.GetComponent<ParticleSystemRenderer>();
+				if (particleRenderer != null)
 				{
-					component.sortingOrder += 2;
+					particleRenderer.sortingOrder += 2;
 				}
 				if (this.missEffect != null)
 				{

@@ -40,11 +40,10 @@ public class PlayerMgr : MonoBehaviour
 		{
 			if (this.players[i].id == id)
 			{
-				bool inWater = this.players[i].inWater;
-				UnityEngine.Object gameObject = this.players[i].gameObject;
+				UnityEngine.Object playerObject = this.players[i].gameObject;
 				this.players[i].transform.parent = null;
 				this.players.RemoveAt(i);
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(playerObject);
 				return;
 			}
 		}
@@ -64,15 +63,15 @@ public class PlayerMgr : MonoBehaviour
 
 	public void PlayerRespawn()
 	{
-		bool flag = true;
+		bool allRespawned = true;
 		if (this.respawnCounter < this.players.Count)
 		{
 			this.players[this.respawnCounter].transform.position = LevelMgr.levelMgr.spawnPoints[0].position + new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f) * LevelMgr.levelMgr.spawnPointWidth, 0f, 0f);
 			this.players[this.respawnCounter].freeze = false;
 			this.players[this.respawnCounter].Reset();
-			flag = false;
+			allRespawned = false;
 		}
-		if (flag)
+		if (allRespawned)
 		{
 			base.CancelInvoke("PlayerRespawn");
 			this.respawnCounter = 0;
@@ -83,17 +82,17 @@ public class PlayerMgr : MonoBehaviour
 
 	public TestCtrl createPlayer(int id, string nickName, bool bot)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Player1"), LevelMgr.levelMgr.spawnPoints[0].position + new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f) * LevelMgr.levelMgr.spawnPointWidth, 0f, 0f), Quaternion.identity) as GameObject;
-		gameObject.transform.parent = base.transform;
-		TestCtrl component = gameObject.GetComponent<TestCtrl>();
-		component.bot = bot;
+		GameObject playerObject = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Player1"), LevelMgr.levelMgr.spawnPoints[0].position + new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f) * LevelMgr.levelMgr.spawnPointWidth, 0f, 0f), Quaternion.identity) as GameObject;
+		playerObject.transform.parent = base.transform;
+		TestCtrl player = playerObject.GetComponent<TestCtrl>();
+		player.bot = bot;
 		if (nickName != null)
 		{
-			component.text.text = nickName;
+			player.text.text = nickName;
 		}
-		component.id = id;
-		this.players.Add(component);
-		return component;
+		player.id = id;
+		this.players.Add(player);
+		return player;
 	}
 
 	public static PlayerMgr plyMgr = null;

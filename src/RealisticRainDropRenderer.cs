@@ -18,8 +18,8 @@ public sealed class RealisticRainDropRenderer : PostProcessEffectRenderer<Realis
 		{
 			PropertySheet propertySheet = iContext.propertySheets.Get(this.shader);
 			propertySheet.properties.SetVector("_Params", new Vector4(base.settings.fade, base.settings.intensity, 0f, 0f));
-			int num = 4 - base.settings.rtQuality + 1;
-			RenderTexture temporary = RenderTexture.GetTemporary(iContext.screenWidth / num, iContext.screenHeight / num, 0, iContext.sourceFormat);
+			int downsample = 4 - base.settings.rtQuality + 1;
+			RenderTexture temporary = RenderTexture.GetTemporary(iContext.screenWidth / downsample, iContext.screenHeight / downsample, 0, iContext.sourceFormat);
 			iContext.command.Blit(iContext.source, temporary);
 			propertySheet.properties.SetTexture("_MainTex", temporary);
 			RuntimeUtilities.BlitFullscreenTriangle(iContext.command, iContext.source, iContext.destination, propertySheet, 0, false, null);

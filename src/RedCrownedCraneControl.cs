@@ -18,18 +18,18 @@ public class RedCrownedCraneControl : MonoBehaviour
 	{
 		if (this.rain != null && this.rain.isPlaying)
 		{
-			bool flag = true;
+			bool allRaysCleared = true;
 			int i = 0;
 			while (i < this.ray.Length)
 			{
 				if (!this.ray[i].Finish())
 				{
-					flag = false;
+					allRaysCleared = false;
 					break;
 				}
 				i++;
 			}
-			if (flag)
+			if (allRaysCleared)
 			{
 				GoalMgr.AllStartMove();
 				this.rain.Stop();
@@ -72,9 +72,9 @@ public class RedCrownedCraneControl : MonoBehaviour
 				{
 					this.curSpeed = this.speed;
 				}
-				float num = MainCamera.mainCam.getPixelPosition(PlayerMgr.plyMgr.mainPlayer.transform.position).x - Screen.width * 0.5f;
-				this.horSpeed += ((num < 0f) ? (-Time.deltaTime * this.turnSpeed) : 0f);
-				this.horSpeed += ((num > 0f) ? (Time.deltaTime * this.turnSpeed) : 0f);
+				float playerOffsetX = MainCamera.mainCam.getPixelPosition(PlayerMgr.plyMgr.mainPlayer.transform.position).x - Screen.width * 0.5f;
+				this.horSpeed += ((playerOffsetX < 0f) ? (-Time.deltaTime * this.turnSpeed) : 0f);
+				this.horSpeed += ((playerOffsetX > 0f) ? (Time.deltaTime * this.turnSpeed) : 0f);
 				if (this.horSpeed > 1f)
 				{
 					this.horSpeed = 1f;
@@ -124,19 +124,19 @@ public class RedCrownedCraneControl : MonoBehaviour
 		}
 		if (currentAnimatorStateInfo.IsTag("Fly"))
 		{
-			float num2 = base.transform.localEulerAngles.y;
-			if (Mathf.Abs(num2 - this.cam.yaw) > 180f)
+			float yaw = base.transform.localEulerAngles.y;
+			if (Mathf.Abs(yaw - this.cam.yaw) > 180f)
 			{
-				if (num2 > 0f)
+				if (yaw > 0f)
 				{
-					num2 -= 360f;
+					yaw -= 360f;
 				}
-				else if (num2 < 0f)
+				else if (yaw < 0f)
 				{
-					num2 = 360f + num2;
+					yaw = 360f + yaw;
 				}
 			}
-			this.cam.yaw = Mathf.Lerp(num2, this.cam.yaw, 0.99f);
+			this.cam.yaw = Mathf.Lerp(yaw, this.cam.yaw, 0.99f);
 			this.cam.pitch = Mathf.Lerp(this.flyPitch, this.cam.pitch, 0.99f);
 			if (this.cam.shakeOffset > 0f)
 			{

@@ -32,48 +32,48 @@ public class Ribbon : MonoBehaviour
 
 	private void Compute()
 	{
-		Vector3 position = base.transform.position;
-		Vector3 vector = position;
-		position.x = 0f;
-		position.y = 0f;
-		vector.z = 0f;
+		Vector3 zOffset = base.transform.position;
+		Vector3 prev = zOffset;
+		zOffset.x = 0f;
+		zOffset.y = 0f;
+		prev.z = 0f;
 		int positionCount = this.lines.positionCount;
-		float num = this.length / (positionCount - 1);
-		float num2 = num * num;
-		Vector3 vector2;
-		vector2.x = Mathf.Cos(this.windRot);
-		vector2.y = Mathf.Sin(this.windRot);
-		vector2.z = 0f;
-		float num3 = Time.deltaTime * this.windPower;
+		float segLength = this.length / (positionCount - 1);
+		float segLengthSqr = segLength * segLength;
+		Vector3 windDir;
+		windDir.x = Mathf.Cos(this.windRot);
+		windDir.y = Mathf.Sin(this.windRot);
+		windDir.z = 0f;
+		float windMove = Time.deltaTime * this.windPower;
 		if (positionCount > 0)
 		{
-			this.lines.SetPosition(0, position + vector);
+			this.lines.SetPosition(0, zOffset + prev);
 		}
-		Vector3 vector3;
+		Vector3 diff;
 		for (int i = 1; i < positionCount; i++)
 		{
-			float num4 = Mathf.Abs(this.windPeriod * i - Time.time * this.windSpeed);
-			num4 /= positionCount;
-			num4 -= (int)num4;
-			num4 *= positionCount;
-			int num5 = (int)num4;
-			int num6 = num5 + 1;
-			if (num6 >= positionCount)
+			float phase = Mathf.Abs(this.windPeriod * i - Time.time * this.windSpeed);
+			phase /= positionCount;
+			phase -= (int)phase;
+			phase *= positionCount;
+			int idx = (int)phase;
+			int nextIdx = idx + 1;
+			if (nextIdx >= positionCount)
 			{
-				num6 = 0;
+				nextIdx = 0;
 			}
-			this.turbCurTable[i] = Mathf.Lerp(this.turbTable[num5], this.turbTable[num6], num4 - (int)num4) * this.turbulent;
-			Vector3 vector4 = this.turbPoint[i];
-			vector4 += vector2 * num3;
-			vector3 = vector - vector4;
-			if (vector3.sqrMagnitude > num2)
+			this.turbCurTable[i] = Mathf.Lerp(this.turbTable[idx], this.turbTable[nextIdx], phase - (int)phase) * this.turbulent;
+			Vector3 point = this.turbPoint[i];
+			point += windDir * windMove;
+			diff = prev - point;
+			if (diff.sqrMagnitude > segLengthSqr)
 			{
-				vector4 = vector - vector3.normalized * num;
+				point = prev - diff.normalized * segLength;
 			}
-			vector4.y += this.turbCurTable[i];
-			vector = vector4;
-			this.turbPoint[i] = vector4;
-			this.lines.SetPosition(i, position + this.turbPoint[i]);
+			point.y += this.turbCurTable[i];
+			prev = point;
+			this.turbPoint[i] = point;
+			this.lines.SetPosition(i, zOffset + this.turbPoint[i]);
 		}
 	}
 

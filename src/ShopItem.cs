@@ -4,12 +4,12 @@ public class ShopItem : StarItem
 {
 	protected override void OnTriggerEnter2D(Collider2D other)
 	{
-		TestCtrl component = other.gameObject.GetComponent<TestCtrl>();
-		if (component)
+		TestCtrl player = other.gameObject.GetComponent<TestCtrl>();
+		if (player)
 		{
 			if (Time.time >= this.shopTimer)
 			{
-				component.ChangeSkin(this.sprite, this.mass, this.dist, this.size, this.hSpeedScale, this.vSpeedScale);
+				player.ChangeSkin(this.sprite, this.mass, this.dist, this.size, this.hSpeedScale, this.vSpeedScale);
 				this.shopTimer = Time.time + this.ShopCoolDown;
 			}
 		}

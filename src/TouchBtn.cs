@@ -105,10 +105,10 @@ public class TouchBtn : MonoBehaviour
 	{
 		if (TouchBtn.acceSpt && TouchBtn.touchEnable)
 		{
-			float num = Mathf.Abs(Input.acceleration.x) - 0.25f;
-			if (num > 0f)
+			float tilt = Mathf.Abs(Input.acceleration.x) - 0.25f;
+			if (tilt > 0f)
 			{
-				return (Input.acceleration.x <= 0f) ? (-num / 0.75f) : (num / 0.75f);
+				return (Input.acceleration.x <= 0f) ? (-tilt / 0.75f) : (tilt / 0.75f);
 			}
 		}
 		return 0f;

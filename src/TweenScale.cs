@@ -44,7 +44,7 @@ public class TweenScale : MonoBehaviour
 	{
 		if (this.timer < this.time)
 		{
-			float num = this.time * 0.5f;
+			float half = this.time * 0.5f;
 			this.timer += Time.deltaTime;
 			if (this.timer >= this.time)
 			{
@@ -54,7 +54,7 @@ public class TweenScale : MonoBehaviour
 					this.timer = 0f;
 				}
 			}
-			float t = Mathf.Abs((this.timer - num) / num);
+			float t = Mathf.Abs((this.timer - half) / half);
 			base.transform.localScale = Vector3.Lerp(this.fmax, this.fmin, t);
 		}
 	}

@@ -26,9 +26,9 @@ public class WindJoint : MonoBehaviour
 
     private void Update()
     {
-        float num = Mathf.Sin(Mathf.Sin(Time.time * freq) * power);
+        float wave = Mathf.Sin(Mathf.Sin(Time.time * freq) * power);
 
-        motor.maxMotorTorque = num * motorForce + baseForce;
+        motor.maxMotorTorque = wave * motorForce + baseForce;
         joint.motor = motor;
     }
 }
