@@ -67,15 +67,15 @@ public class LevelMgr : MonoBehaviour {
 	{
 		unloadLevel();
 
-		Object loadLevel = Resources.Load("Level/" + lvl);
-		if(loadLevel != null)
+		Object prefab = Resources.Load("Level/" + lvl);
+		if(prefab != null)
 		{
-			GameObject go = Instantiate(loadLevel, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
 			if(go!=null)
 			{
-				go.name=go.name.Replace(("(Clone)"),"").Trim();
+				go.name=go.name.Replace("(Clone)","").Trim();
 				curLevel = go.GetComponent<Level>();
-				loadLevel = null;
+				prefab = null;
 				Resources.UnloadUnusedAssets();
 				spawnPoint=curLevel.transform.Find("SpawnPoint");
 				if(spawnPoint!=null)

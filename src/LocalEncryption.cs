@@ -10,18 +10,18 @@ public class LocalEncryption : LocalPref
         FetchData();
 
         FileStream filestream = new FileStream(Application.persistentDataPath + "/prefs.bin", FileMode.OpenOrCreate);
-        var formatter = new BinaryWriter(filestream);
+        var writer = new BinaryWriter(filestream);
         List<byte> temp = new List<byte>();
         int idx = 0;
-        WriteByteInt(this.curLevel, formatter, temp, ref idx);
-        WriteByteInt(this.maxLevel, formatter, temp, ref idx);
-        WriteByteInt(this.curGoal, formatter, temp, ref idx);
-        WriteByteInt(this.curStar, formatter, temp, ref idx);
-        WriteByteInt(this.curFellow, formatter, temp, ref idx);
+        WriteByteInt(this.curLevel, writer, temp, ref idx);
+        WriteByteInt(this.maxLevel, writer, temp, ref idx);
+        WriteByteInt(this.curGoal, writer, temp, ref idx);
+        WriteByteInt(this.curStar, writer, temp, ref idx);
+        WriteByteInt(this.curFellow, writer, temp, ref idx);
 
-        Write(formatter, temp);
+        Write(writer, temp);
 
-        formatter.Close();
+        writer.Close();
         filestream.Close();
     }
 
@@ -53,8 +53,8 @@ public class LocalEncryption : LocalPref
             FileStream filestream = new FileStream(Application.persistentDataPath + "/prefs.bin", FileMode.OpenOrCreate, FileAccess.Read);
             if(filestream.Length!=0)
             {
-                var formatter = new BinaryReader(filestream);
-                byte[] bytes2 = formatter.ReadBytes((int)filestream.Length);
+                var reader = new BinaryReader(filestream);
+                byte[] bytes2 = reader.ReadBytes((int)filestream.Length);
                 byte[] bytes = new byte[bytes2.Length];
                 byte END = 0xff;
                 for (int i = 0; i < bytes2.Length; i++)
@@ -68,7 +68,7 @@ public class LocalEncryption : LocalPref
                 this.curStar = ReadByteInt(bytes, ref idx);
                 this.curFellow = ReadByteInt(bytes, ref idx);
 
-                formatter.Close();
+                reader.Close();
             }
             
             filestream.Close();

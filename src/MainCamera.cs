@@ -72,15 +72,15 @@ public class MainCamera : CameraCtrl
         {
             if (mainMusic.isPlaying)
             {
-                float inTime = mainMusic.volume;
-                inTime -= mainMusicFade * Time.deltaTime;
-                if (inTime <= 0)
+                float volume = mainMusic.volume;
+                volume -= mainMusicFade * Time.deltaTime;
+                if (volume <= 0)
                 {
-                    inTime = 0;
+                    volume = 0;
                     mainMusicFade = 0;
                     mainMusic.Stop();
                 }
-                mainMusic.volume = inTime;
+                mainMusic.volume = volume;
             }
             else
             {

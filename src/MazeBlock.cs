@@ -35,13 +35,13 @@ public class MazeBlock : MonoBehaviour
     {
         if (flashTimer > 0)
         {
-            float tmpColor = Mathf.Lerp(tgtTrans, orgTrans, flashTimer / maze.flashTime);
+            float curTrans = Mathf.Lerp(tgtTrans, orgTrans, flashTimer / maze.flashTime);
             flashTimer -= Time.deltaTime;
             if (flashTimer < 0)
             {
                 flashTimer = 0;
             }
-            float trans = Mathf.Max(tmpColor, tmpColor * 4f * Mathf.Pow(Mathf.Sin(dist - Time.time* 2 * Mathf.PI / maze.flashTime)*0.5f+0.5f,10));
+            float trans = Mathf.Max(curTrans, curTrans * 4f * Mathf.Pow(Mathf.Sin(dist - Time.time* 2 * Mathf.PI / maze.flashTime)*0.5f+0.5f,10));
             sprite.color = new Color(1, 1, 1, trans);
         }
         else

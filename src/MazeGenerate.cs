@@ -47,12 +47,12 @@ public class MazeGenerate : MonoBehaviour
         Clear();
         if (block != null)
         {
-            bool[] bad = new bool[col * row];
+            bool[] path = new bool[col * row];
             for (int i = 0; i < row; i++)
             {
                 for (int j = 0; j < col; j++)
                 {
-                    bad[i * col + j] = false;
+                    path[i * col + j] = false;
                 }
             }
 
@@ -61,7 +61,7 @@ public class MazeGenerate : MonoBehaviour
                 int curCol = col / 2;
                 for (int i = 0; i < row; i++)
                 {
-                    bad[i * col + curCol] = true;
+                    path[i * col + curCol] = true;
                     int dir = Random.Range(0, 2) > 0 ? 1 : -1;
                     if (curCol == 0) dir = 1;
                     if (curCol == col - 1) dir = -1;
@@ -77,7 +77,7 @@ public class MazeGenerate : MonoBehaviour
 
                     for (int j = 1; j < length + 1; j++)
                     {
-                        bad[i * col + curCol + dir * j] = true;
+                        path[i * col + curCol + dir * j] = true;
                     }
                     curCol += dir * length;
                 }
@@ -90,7 +90,7 @@ public class MazeGenerate : MonoBehaviour
             {
                 for (int j = 0; j < col; j++)
                 {
-                    if (!bad[i * col + j])
+                    if (!path[i * col + j])
                     {
                         GameObject obj = GameObject.Instantiate(block);
                         obj.name = block.name + "_" + j + "_" + i;

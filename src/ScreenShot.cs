@@ -21,7 +21,7 @@ public class ScreenShot : MonoBehaviour
 		byte[] bytes = ImageConversion.EncodeToPNG(texture2D);
 		Destroy(texture2D);
 		DateTime now = DateTime.Now;
-		string path = string.Format("ScreenShot{0}{1}{2}{3}{4}{5}", new object[]
+		string fileName = string.Format("ScreenShot{0}{1}{2}{3}{4}{5}", new object[]
 		{
 			now.Year,
 			now.Month,
@@ -30,10 +30,9 @@ public class ScreenShot : MonoBehaviour
 			now.Minute,
 			now.Second
 		});
-		FileStream fileStream = File.Create(this.path + "/" + path + ".png");
+		FileStream fileStream = File.Create(this.path + "/" + fileName + ".png");
 		fileStream.Write(bytes, 0, bytes.Length);
 		fileStream.Close();
-		yield break;
 	}
 
 	public void Shot()

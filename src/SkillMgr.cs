@@ -71,7 +71,7 @@ public class SkillMgr : MonoBehaviour
         rect = GetComponent<RectTransform>();
         orgSize = rect.sizeDelta;
         btn = GetComponent<Button>();
-        btn.enabled = true; ;
+        btn.enabled = true;
         scroll = GetComponent<ScrollRect>();
         scroll.enabled = false;
         gcomp = GetComponentsInChildren<Graphic>();

@@ -39,7 +39,7 @@ public class SpriteGenereateLine : MonoBehaviour
 
 			Quaternion rot = Quaternion.identity;
 
-			int preOl = -1;
+			int preOrder = -1;
 			for(int i = 0; i < numLineSegments; i++)
 			{
 				Vector3 posStart = lr.GetPosition(i);
@@ -73,26 +73,26 @@ public class SpriteGenereateLine : MonoBehaviour
 					seglen -= density;
 					segCpy += density;
 
-					SpriteRenderer proto = ins.GetComponent<SpriteRenderer>();
-					if(null != proto)
+					SpriteRenderer sprite = ins.GetComponent<SpriteRenderer>();
+					if(null != sprite)
 					{
-						proto.color = lr.colorGradient.Evaluate(curTimef);
-						int ol = proto.sortingOrder;
-						proto.sortingOrder = UnityEngine.Random.Range(layerRangeStart, layerRangeEnd);
-						if(proto.sortingOrder == preOl)
+						sprite.color = lr.colorGradient.Evaluate(curTimef);
+						int orgOrder = sprite.sortingOrder;
+						sprite.sortingOrder = UnityEngine.Random.Range(layerRangeStart, layerRangeEnd);
+						if(sprite.sortingOrder == preOrder)
 						{
-							proto.sortingOrder = proto.sortingOrder + 1;
-							if(proto.sortingOrder >= layerRangeEnd) proto.sortingOrder = layerRangeStart;
+							sprite.sortingOrder = sprite.sortingOrder + 1;
+							if(sprite.sortingOrder >= layerRangeEnd) sprite.sortingOrder = layerRangeStart;
 						}
-						preOl = proto.sortingOrder;
-						proto.sortingOrder *= 2;
+						preOrder = sprite.sortingOrder;
+						sprite.sortingOrder *= 2;
 						int childCount = ins.transform.childCount;
 						for(int i2 = 0; i2 < childCount; i2++)
 						{
-							SpriteRenderer childproto = ins.transform.GetChild(i2).GetComponent<SpriteRenderer>();
-							if(childproto)
+							SpriteRenderer childSprite = ins.transform.GetChild(i2).GetComponent<SpriteRenderer>();
+							if(childSprite)
 							{
-								childproto.sortingOrder = proto.sortingOrder + childproto.sortingOrder - ol;
+								childSprite.sortingOrder = sprite.sortingOrder + childSprite.sortingOrder - orgOrder;
 							}
 						}
 					}

@@ -12,8 +12,7 @@ public class TweenRotatePlayer : MonoBehaviour
 
 	private void Start()
 	{
-		Renderer component = base.GetComponent<Renderer>();
-		this.mtl = component.material;
+		this.mtl = base.GetComponent<Renderer>().material;
 	}
 
 	private void Update()

@@ -13,20 +13,17 @@ public class UIMgr : MonoBehaviour
 	private void Awake()
 	{
 		UIMgr.UImgr = this;
-		int num = 0;
-		Transform transform;
+		int idx = 0;
+		Transform dialog;
 		do
 		{
-			string str = "Dialog";
-			int num2 = num++;
-			string text = str + num2;
-			transform = base.transform.Find(text);
-			if (transform != null)
+			dialog = base.transform.Find("Dialog" + idx++);
+			if (dialog != null)
 			{
-				this.dialogs.Add(transform.GetComponent<Dialog>());
+				this.dialogs.Add(dialog.GetComponent<Dialog>());
 			}
 		}
-		while (transform != null);
+		while (dialog != null);
 	}
 
 	private void Update()
