@@ -25,7 +25,7 @@ public class GameFlowTests : GameTest
 	static T Prefab<T>(string path) => ((GameObject)Resources.Load(path)).GetComponentInChildren<T>(true);
 	static StoryMgr.storyCut Cut(string name, string text, int panel = 0) => new StoryMgr.storyCut { name = name, dialog = text, dialogPanel = panel };
 
-	[Fact] // J1: the first frames load Level000 for a fresh save, spawn the player at SpawnPoint's first child, HUD 0/2 and 0/5.
+	[Fact] // The first frames load Level000 for a fresh save, spawn the player at SpawnPoint's first child, HUD 0/2 and 0/5.
 	public void StartLoadsLevelAndSpawnsPlayer()
 	{
 		Scene.Build();
@@ -40,7 +40,7 @@ public class GameFlowTests : GameTest
 		Assert.Equal("0/5", Label("StarScore"));
 	}
 
-	[Fact] // J2: the menu shows with Continue, Multiplayer and Shop disabled; New Game resets the stars and reloads Level000; fade-out plays its story.
+	[Fact] // The menu shows with Continue, Multiplayer and Shop disabled; New Game resets the stars and reloads Level000; fade-out plays its story.
 	public void LobbyMenuStartsNewGame()
 	{
 		Scene.Build();
@@ -64,7 +64,7 @@ public class GameFlowTests : GameTest
 		Assert.Equal(("Pip", "Collect both goals!", 1f), (d.talker.text, d.dialog.text, d.dialog.alphaTarget));
 	}
 
-	[Fact] // J3: each cut shows in Dialog0; Space, click and tap after fadeIn go on; the last starts the timer and enables touch 0.3 s later.
+	[Fact] // Each cut shows in Dialog0; Space, click and tap after fadeIn go on; the last starts the timer and enables touch 0.3 s later.
 	public void StoryCutsAdvanceAndFinish()
 	{
 		Scene.Build();
@@ -146,7 +146,7 @@ public class GameFlowTests : GameTest
 		Assert.Equal("00:00", Label("Timer"));
 	}
 
-	[Fact] // J6: a win saves progress, eases the camera to finishCameraPos, shows stats and the knowledge panel, then Next loads Level001.
+	[Fact] // A win saves progress, eases the camera to finishCameraPos, shows stats and the knowledge panel, then Next loads Level001.
 	public void WinShowsStatsKnowledgeAndNext()
 	{
 		Scene.Build();
@@ -193,7 +193,7 @@ public class GameFlowTests : GameTest
 		Assert.Equal("Level000", Current.name);
 	}
 
-	[Fact] // J7: a fall opens the GameOver panel after showGameOverTime with touch off; Retry shows 2 s later and reloads the level.
+	[Fact] // A fall opens the GameOver panel after showGameOverTime with touch off; Retry shows 2 s later and reloads the level.
 	public void FallEndsGameThenRetryReloads()
 	{
 		Scene.Build();
@@ -217,7 +217,7 @@ public class GameFlowTests : GameTest
 		Assert.True(Commands.Find("Canvas/HUD").activeSelf);
 	}
 
-	[Fact] // J11: key L saves; after a restart the game resumes at the next level with the saved goals and stars.
+	[Fact] // Key L saves; after a restart the game resumes at the next level with the saved goals and stars.
 	public void SavedProgressResumesAfterRestart()
 	{
 		Scene.Build();
@@ -235,7 +235,7 @@ public class GameFlowTests : GameTest
 		Assert.Equal((0, 0, 0), (LocalPref.gameData.curLevel, LocalPref.gameData.curGoal, LocalPref.gameData.curStar));
 	}
 
-	[Fact] // J11: a plain LocalPref keeps the progress in PlayerPrefs, saved with key L, across a restart.
+	[Fact] // A plain LocalPref keeps the progress in PlayerPrefs, saved with key L, across a restart.
 	public void PlayerPrefsProgressSurvivesRestart()
 	{
 		Scene.Build();

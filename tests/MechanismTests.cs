@@ -24,7 +24,7 @@ public class MechanismTests : GameTest
 		return (b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]);
 	}
 
-	[Fact] // J13: Shot writes ScreenShot<date>.png under path; Space held writes shot_<time>.png at twice the screen size.
+	[Fact] // Shot writes ScreenShot<date>.png under path; Space held writes shot_<time>.png at twice the screen size.
 	public void ScreenShotsWritePngFiles()
 	{
 		var s = Add<ScreenShot>("Shot", Vector3.zero);
@@ -41,7 +41,7 @@ public class MechanismTests : GameTest
 		Assert.Equal((Screen.width * 2, Screen.height * 2), PngSize(Path.Combine(dataPath, "shot_" + Time.time + ".png")));
 	}
 
-	[Fact] // J14: a click held over 1 s after a load goes to the next scene, wrapping; one instance survives.
+	[Fact] // A click held over 1 s after a load goes to the next scene, wrapping; one instance survives.
 	public void HeldClickLoadsTheNextSceneKeepingOneInstance()
 	{
 		for (int i = 0; i < 3; i++)
@@ -69,7 +69,7 @@ public class MechanismTests : GameTest
 		}
 	}
 
-	[Fact] // J14: with no scene in the build a held click only logs a warning.
+	[Fact] // With no scene in the build a held click only logs a warning.
 	public void HeldClickWithNoScenesOnlyWarns()
 	{
 		TextWriter old = System.Console.Error, err = new StringWriter();
@@ -93,7 +93,7 @@ public class MechanismTests : GameTest
 		Assert.All(ys, y => Assert.InRange(y, 4f, 6f));
 	}
 
-	[Fact] // J15: a lever at its lower limit runs its workers; a breaker drops a mover and hands on to the next; a joint breaks; a collider without a sprite toggles; a rising rope segment speeds up what it touches.
+	[Fact] // A lever at its lower limit runs its workers; a breaker drops a mover and hands on to the next; a joint breaks; a collider without a sprite toggles; a rising rope segment speeds up what it touches.
 	public void MechanismsToggleBreakAndHandOn()
 	{
 		TextWriter old = System.Console.Error, err = new StringWriter();
@@ -163,7 +163,7 @@ public class MechanismTests : GameTest
 		Assert.DoesNotContain("Exception", err.ToString());
 	}
 
-	[Fact] // J16: flies hover, attack one a second and a hit drops one with the player's speed; a butterfly sways.
+	[Fact] // Flies hover, attack one a second and a hit drops one with the player's speed; a butterfly sways.
 	public void FliesAttackOneByOneAndDropWhenHit()
 	{
 		TestCtrl p = Player(Vector3.zero);
@@ -206,7 +206,7 @@ public class MechanismTests : GameTest
 		Assert.Equal(Mathf.Sin(Time.time) * 15f + 360f, fly.transform.localEulerAngles.z, 1);
 	}
 
-	[Fact] // J16: the crane walks with the camera behind it, an action while running moves it to its end points; cleared rays stop the rain and start the goals.
+	[Fact] // The crane walks with the camera behind it, an action while running moves it to its end points; cleared rays stop the rain and start the goals.
 	public void CraneWalksCameraFollowsAndClearedRaysStartGoals()
 	{
 		Player(Vector3.zero);

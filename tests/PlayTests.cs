@@ -39,7 +39,7 @@ public class PlayTests : GameTest
 		c.isTrigger = c.usedByEffector = true;
 	}
 
-	[Fact] // J4: D/A move and turn the player, its skin mirrored; Space jumps vSpeed; water changes the face.
+	[Fact] // D/A move and turn the player, its skin mirrored; Space jumps vSpeed; water changes the face.
 	public void KeysMoveTurnAndJumpThePlayer()
 	{
 		Scene.Build();
@@ -128,7 +128,7 @@ public class PlayTests : GameTest
 		Assert.Equal(0f, p.GetVelocity().y);
 	}
 
-	[Fact] // J5: a goal the player takes hides, spawns its effect, runs its operators and counts; all taken wins.
+	[Fact] // A goal the player takes hides, spawns its effect, runs its operators and counts; all taken wins.
 	public void PlayerCollectsGoalsAndWins()
 	{
 		Scene.Build();
@@ -148,7 +148,7 @@ public class PlayTests : GameTest
 		Assert.True(Commands.Find("LevelFinish").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LevelFinishIn"));
 	}
 
-	[Fact] // J8: stars fire from the pool, a pickup grows the skin and counts s/cost, an untaken star shrinks back; ShopItem reskins.
+	[Fact] // Stars fire from the pool, a pickup grows the skin and counts s/cost, an untaken star shrinks back; ShopItem reskins.
 	public void StarsAndShopChangeTheSkin()
 	{
 		Scene.Build();
@@ -202,7 +202,7 @@ public class PlayTests : GameTest
 		Assert.Equal(shop.sprite, p.GetComponent<SoftSprite>().Face);
 	}
 
-	[Fact] // J9: the menu opens at the cost, slows time and shifts the aberration; Freeze is bought, stops npcs and animators, then ends.
+	[Fact] // The menu opens at the cost, slows time and shifts the aberration; Freeze is bought, stops npcs and animators, then ends.
 	public void SkillMenuBuysFreeze()
 	{
 		Scene.Build();
@@ -294,7 +294,7 @@ public class PlayTests : GameTest
 		Assert.Equal("1/2", Hud("GoalScore"));
 	}
 
-	[Fact] // J9 buffs: SuperJump doubles the jump and plays its effect, Regroup pulls the npc to the player; both end after their time.
+	[Fact] // SuperJump doubles the jump and plays its effect, Regroup pulls the npc to the player; both end after their time.
 	public void SuperJumpAndRegroupBuffs()
 	{
 		Scene.Build();
@@ -326,7 +326,7 @@ public class PlayTests : GameTest
 		Assert.False(Commands.Find("HUD").activeSelf);
 	}
 
-	[Fact] // J10: I adds a named test player, O removes one, a level load respawns them; the AI jumps and heads for the nearest goal.
+	[Fact] // I adds a named test player, O removes one, a level load respawns them; the AI jumps and heads for the nearest goal.
 	public void ExtraPlayersAndTheAIRunner()
 	{
 		Scene.Build();
@@ -354,7 +354,7 @@ public class PlayTests : GameTest
 		Assert.True(bot.GetVelocity().x < 0f);
 	}
 
-	[Fact] // J12: the console shows the FPS, adds 4 stars (as K does) and a player; Finish skips the story and takes every goal; toggled off, it hides.
+	[Fact] // The console shows the FPS, adds 4 stars (as K does) and a player; Finish skips the story and takes every goal; toggled off, it hides.
 	public void DebugConsole()
 	{
 		Scene.Build();
