@@ -28,7 +28,7 @@ public class AIRunner : AIBase
             }
         }
 
-        if ((npc.touch || npc.touchWater))
+        if (npc.touch || npc.touchWater)
         {
             if (!moveUp)
             {

@@ -17,9 +17,6 @@ public class PointTransform : MonoBehaviour
 			float halfHeight = pixelHeight * 0.5f;
 			Vector2 screenPos;
 			Vector3 point;
-			screenPos.x = 0f;
-			screenPos.y = 0f;
-			point = new Vector3(0f, 0f, 0f);
 			for (int i = 0; i < this.points3D.Length; i++)
 			{
 				Vector3 screenPoint = this.cam.WorldToScreenPoint(this.points3D[i].position + this.pointOffset);

@@ -21,15 +21,7 @@ public class ScreenShot : MonoBehaviour
 		byte[] bytes = ImageConversion.EncodeToPNG(texture2D);
 		Destroy(texture2D);
 		DateTime now = DateTime.Now;
-		string fileName = string.Format("ScreenShot{0}{1}{2}{3}{4}{5}", new object[]
-		{
-			now.Year,
-			now.Month,
-			now.Day,
-			now.Hour,
-			now.Minute,
-			now.Second
-		});
+		string fileName = string.Format("ScreenShot{0}{1}{2}{3}{4}{5}", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
 		FileStream fileStream = File.Create(this.path + "/" + fileName + ".png");
 		fileStream.Write(bytes, 0, bytes.Length);
 		fileStream.Close();
